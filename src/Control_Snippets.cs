@@ -570,20 +570,20 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		{
 			switch(e.Change)
 			{
-				case ArrayChangeType.Add:
+				case ArrayChangeType.Added:
 					Node_AddRoot(e.Index);
 					break;
-				case ArrayChangeType.Clear:
+				case ArrayChangeType.Cleared:
 					while(tvBrowser.Nodes.Count > 0)
 						Node_RemoveRoot(0);
 					// add
 					for(int i = 0;i < slcSnippets.Count;++i)
 						Node_AddRoot(i);
 					break;
-				case ArrayChangeType.Remove:
+				case ArrayChangeType.Removed:
 					Node_RemoveRoot(e.Index);
 					break;
-				case ArrayChangeType.Update:
+				case ArrayChangeType.Changed:
 					Node_UpdateRoot(e.Index);
 					break;
 			}

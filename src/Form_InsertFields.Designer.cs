@@ -31,7 +31,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor {
             this.pnlMain = new System.Windows.Forms.Panel();
             this.pnlPreview = new System.Windows.Forms.Panel();
             this.tecPreview = new ICSharpCode.TextEditor.TextEditorControl();
-            this.lblPreview = new RonsPlace.Core.Forms.Controls.LabelRounded();
+            this.lblPreview = new WelmeLio.Core.Forms.Controls.LabelRounded();
             this.spltVirtical = new System.Windows.Forms.Splitter();
             this.pnlLeft = new System.Windows.Forms.Panel();
             this.cbOutputType = new System.Windows.Forms.ComboBox();
@@ -280,7 +280,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor {
         private System.Windows.Forms.ToolTip toolTip;
         private System.Windows.Forms.Panel pnlPreview;
         private ICSharpCode.TextEditor.TextEditorControl tecPreview;
-        private RonsPlace.Core.Forms.Controls.LabelRounded lblPreview;
+        private WelmeLio.Core.Forms.Controls.LabelRounded lblPreview;
         private System.Windows.Forms.ComboBox cbOutputType;
         private System.Windows.Forms.CheckBox cbFieldLocalTemp;
         private System.Windows.Forms.CheckBox cbFieldSessTemp;
@@ -292,10 +292,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor {
         internal Form_InsertFields(ICSharpCode.TextEditor.Document.IDocument docSource) {
             this.InitializeComponent();
 
-            RonsPlace.Core.Forms.Windows.TabOrderManager tom = new RonsPlace.Core.Forms.Windows.TabOrderManager(this);
-            tom.AddControlAction(RonsPlace.Core.Forms.Extensions.ControlExtensions.EnableDoubleBuffering);
-            tom.AddControlAction(RonsPlace.Core.Forms.Extensions.ControlExtensions.ReplaceDefaultFont);
-            tom.SetTabOrder(RonsPlace.Core.Forms.Windows.TabOrderManager.TabScheme.LeftToRight_TopToBottom);
+            WelmeLio.Core.Forms.Windows.TabOrderManager tom = new WelmeLio.Core.Forms.Windows.TabOrderManager(this);
+            tom.AddControlAction(WelmeLio.Core.Forms.Extensions.ControlExtensions.EnableDoubleBuffering);
+            tom.AddControlAction(WelmeLio.Core.Forms.Extensions.ControlExtensions.ReplaceDefaultFont);
+            tom.SetTabOrder(WelmeLio.Core.Forms.Windows.TabOrderManager.TabScheme.LeftToRight_TopToBottom);
 
             this.tecPreview.SetHighlighting("VisualFiles Script");
             this.docSource = docSource;
@@ -354,15 +354,15 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor {
         }
         private ScriptProcess.ScriptField.Orientation GetSelectedFields() {
             return 0 |
-                (cbFieldLocalTemp.Checked ? ScriptProcess.ScriptField.Orientation.LocalTemp : 0) |
-                (cbFieldSessTemp.Checked ? ScriptProcess.ScriptField.Orientation.SessionTemp : 0) |
-                (cbFieldGlobTemp.Checked ? ScriptProcess.ScriptField.Orientation.GlobalTemp : 0) |
-                (cbFieldParamInp.Checked ? ScriptProcess.ScriptField.Orientation.ParameterInput : 0) |
-                (cbFieldParamOut.Checked ? ScriptProcess.ScriptField.Orientation.ParameterOutput : 0);
+                (cbFieldLocalTemp.Checked ? ScriptProcess.ScriptField.Orientation.TemporaryLocal : 0) |
+                (cbFieldSessTemp.Checked ? ScriptProcess.ScriptField.Orientation.TemporarySession : 0) |
+                (cbFieldGlobTemp.Checked ? ScriptProcess.ScriptField.Orientation.TemporaryGlobal : 0) |
+                (cbFieldParamInp.Checked ? ScriptProcess.ScriptField.Orientation.ParamInput : 0) |
+                (cbFieldParamOut.Checked ? ScriptProcess.ScriptField.Orientation.ParamOutput : 0);
         }
 
         private void Settings_Load() {
-            RonsPlace.Core.Settings.Setting settings = ExecutionContext.Current.UserSettings.AddPath("InsertFields");
+            WelmeLio.Core.Settings.Setting settings = ExecutionContext.Current.UserSettings.AddPath("InsertFields");
 
             cbOutputType.Text = settings.GetValue("OutputType", "Assign");
 
@@ -373,7 +373,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor {
             cbFieldParamOut.Checked = settings.GetValue("ParamOutput", false);
         }
         private void Settings_Save() {
-            RonsPlace.Core.Settings.Setting settings = ExecutionContext.Current.UserSettings.AddPath("InsertFields");
+            WelmeLio.Core.Settings.Setting settings = ExecutionContext.Current.UserSettings.AddPath("InsertFields");
 
             settings["OutputType"] = cbOutputType.Text;
 

@@ -769,22 +769,22 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			
 			switch (e.Change)
 			{
-				case GalroRo.Interior.Collections.ArrayChangeType.Insert:
+				case GalroRo.Interior.Collections.ArrayChangeType.Added:
 					lviComp = new ListViewItem(slcSnippets[e.Index].Name);
 					lviComp.SubItems.Add(slcSnippets[e.Index].Directory);
 					lvSnippets.Items.Insert(e.Index, lviComp);
 					bSelect = true;
 					break;
-				case GalroRo.Interior.Collections.ArrayChangeType.Remove:
+				case GalroRo.Interior.Collections.ArrayChangeType.Removed:
 					lvSnippets.Items.RemoveAt(e.Index);
 					break;
-				case GalroRo.Interior.Collections.ArrayChangeType.SetAt:
+				case GalroRo.Interior.Collections.ArrayChangeType.Changed:
 					lviComp = lvSnippets.Items[e.Index];
 					lviComp.SubItems[0].Text = slcSnippets[e.Index].Name;
 					lviComp.SubItems[1].Text = slcSnippets[e.Index].Directory;
 					bSelect = true;
 					break;
-				case GalroRo.Interior.Collections.ArrayChangeType.Rebuild:
+				case GalroRo.Interior.Collections.ArrayChangeType.Cleared:
 					lvSnippets.Items.Clear();
 					for (int iCount = 0; iCount < slcSnippets.Count; iCount++)
 					{

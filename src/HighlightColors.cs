@@ -1,6 +1,6 @@
 using System.Drawing;
 
-using RCF = RonsPlace.Core.Forms;
+using RCF = WelmeLio.Core.Forms;
 
 namespace GalroRo.Utility.VisualFiles.ScriptEditor
 {

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections;
 
-using RonsPlace.Windows.API.Wrapper;
+using WelmeLio.Windows.API.Wrapper;
 
 using SS = GalroRo.Utility.VisualFiles.ScriptEditor.ScriptStorage;
 

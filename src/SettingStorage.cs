@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 
-using RonsPlace.Core.Settings;
-using RCF = RonsPlace.Core.Forms.SettingsSpecialised;
+using WelmeLio.Core.Settings;
+using RCF = WelmeLio.Core.Forms.SettingsSpecialised;
 using ICSharpCode.TextEditor;
 using ASU = GalroRo.Utility.VisualFiles.ScriptEditor.Snippet;
-using RonsPlace.ApplicationCore.Common;
+using WelmeLio.ApplicationCore.Common;
 using System.Drawing;
 
 namespace GalroRo.Utility.VisualFiles.ScriptEditor

@@ -2281,7 +2281,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 			if ((this.ssCurrent == null) && this.bDocumentMode)
 			{
-				if (ExecutionContext.Current.UserSettings.GetValue<bool>("Integration\\AutoOpen",false))
+				if (ExecutionContext.Current.AppSettings.GetValue<bool>("Integration\\AutoOpen",false))
 				{
 					// Open from the source if autostart flag is on
 					
@@ -2367,7 +2367,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			// storage always goes through the save prompt.
 			if ((this.ssCurrent != null) && (this.ssCurrent.IsWindow()) && (this.ssCurrent.DestinationExists()))
 			{
-				bSaveCurrent = ExecutionContext.Current.UserSettings.GetValue<bool>("Integration\\AutoSave",false);
+				bSaveCurrent = ExecutionContext.Current.AppSettings.GetValue<bool>("Integration\\AutoSave",false);
 			}
 
 			DialogResult drCheck;
@@ -3130,7 +3130,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			bool bContent = this.tecSource.Text.Length > 0;
 			bool bSelected = this.tecSource.ActiveTextAreaControl.TextArea.SelectionManager.HasSomethingSelected;
 			// Paste is offered only when the clipboard holds text.
-			bool bClipboard = Clipboard.GetDataObject().GetDataPresent(DataFormats.Text);
+			bool bClipboard = Clipboard.ContainsText();
 			bool bReadOnly = false;
 
 			if (this.ssCurrent != null)

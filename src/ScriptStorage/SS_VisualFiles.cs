@@ -1,8 +1,7 @@
 using System;
 
-using RonsPlace.Reflection;
-using RonsPlace.Windows.API.Helper;
-using RonsPlace.Windows.API.Wrapper;
+using WelmeLio.Windows.API.Helper;
+using WelmeLio.Windows.API.Wrapper;
 
 using System.Windows.Forms;
 

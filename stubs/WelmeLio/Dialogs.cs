@@ -1,0 +1,71 @@
+// Stand-in for the framework's About and update-check dialogs (WelmeLio.ApplicationCore.Forms.Dialogs).
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Reflection;
+using System.Text.RegularExpressions;
+using System.Windows.Forms;
+
+namespace WelmeLio.ApplicationCore.Forms.Dialogs
+{
+    /// <summary>Shows HTMLMessage as readable text beside AboutLogo, its anchors filled from the
+    /// program's product name, company and web address.</summary>
+    public class AboutDialog : Form
+    {
+        private readonly PictureBox logo = new PictureBox { Dock = DockStyle.Left, Width = 80, SizeMode = PictureBoxSizeMode.CenterImage };
+        private readonly Label message = new Label { Dock = DockStyle.Fill, Padding = new Padding(8) };
+
+        public AboutDialog()
+        {
+            Text = "About " + Application.ProductName;
+            ClientSize = new Size(460, 240);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            Controls.Add(message);
+            Controls.Add(logo);
+            Controls.Add(ok);
+            AcceptButton = CancelButton = ok;
+        }
+
+        public Image AboutLogo { get => logo.Image; set => logo.Image = value; }
+
+        public string HTMLMessage
+        {
+            get => message.Text;
+            set
+            {
+                var website = Assembly.GetEntryAssembly()?.GetCustomAttributes<AssemblyMetadataAttribute>().FirstOrDefault(a => a.Key == "Website")?.Value ?? Application.CompanyName;
+                var text = value.Replace("<%ProductAnchor%>", Application.ProductName)
+                    .Replace("<%CompanyAnchor%>", Application.CompanyName + " (" + website + ")");
+                text = Regex.Replace(text, @"<%MakeFeedbackURL\('([^']*)'\)%>", m => m.Groups[1].Value + " " + website);
+                text = Regex.Replace(text, @"<br\s*/?>|</p>", "\n", RegexOptions.IgnoreCase);
+                message.Text = Regex.Replace(text, "<[^>]*>", string.Empty).Trim();
+            }
+        }
+    }
+
+    /// <summary>Plain stand-in for the maker's update service: shows the running version and that no
+    /// update service can be reached.</summary>
+    public class VersionCheck : Form
+    {
+        public VersionCheck()
+        {
+            Text = "Check for Updates";
+            ClientSize = new Size(380, 120);
+            FormBorderStyle = FormBorderStyle.FixedDialog;
+            MaximizeBox = MinimizeBox = ShowInTaskbar = false;
+            StartPosition = FormStartPosition.CenterParent;
+            var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+            Controls.Add(new Label
+            {
+                Dock = DockStyle.Fill,
+                Padding = new Padding(8),
+                Text = Application.ProductName + " version " + Application.ProductVersion + " is running.\n\nNo update service can be reached from here."
+            });
+            Controls.Add(ok);
+            AcceptButton = CancelButton = ok;
+        }
+    }
+}

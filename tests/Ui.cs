@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using GalroRo.Utility.VisualFiles.ScriptEditor;
+using ICSharpCode.TextEditor;
+using Xunit;
+using ExecutionContext = GalroRo.Utility.VisualFiles.ScriptEditor.ExecutionContext;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace ScriptEditor.Tests
+{
+    /// <summary>Runs a test on its own UI thread with its own data folder, and drives the windows.</summary>
+    public static class Ui
+    {
+        public static string DataFolder { get; private set; }
+
+        private static readonly System.Collections.Concurrent.BlockingCollection<Action> Work = new System.Collections.Concurrent.BlockingCollection<Action>();
+        private static Thread uiThread;
+
+        /// <summary>Runs the body on the one window thread (Mono's windows want a single one), with a
+        /// new data folder and no host windows.</summary>
+        public static void Run(Action body)
+        {
+            if (uiThread == null)
+            {
+                uiThread = new Thread(() => { foreach (var work in Work.GetConsumingEnumerable()) work(); }) { IsBackground = true };
+                uiThread.SetApartmentState(ApartmentState.STA);
+                uiThread.Start();
+            }
+            DataFolder = Path.Combine(Path.GetTempPath(), "se-tests", Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(DataFolder);
+            Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", DataFolder);
+            Environment.SetEnvironmentVariable("SCRIPT_HOST_WINDOWS", null);
+            Exception failure = null;
+            var done = new ManualResetEventSlim();
+            Work.Add(() =>
+            {
+                try { body(); }
+                catch (Exception e) { failure = e; }
+                finally
+                {
+                    foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
+                    done.Set();
+                }
+            });
+            if (!done.Wait(TimeSpan.FromSeconds(90))) throw new TimeoutException("The test's window thread did not finish.");
+            if (failure != null) throw new Exception(failure.Message, failure);
+        }
+
+        /// <summary>A new execution context and one shown document window, as the program makes them.</summary>
+        public static Form_Main NewWindow(string path = null)
+        {
+            if (ExecutionContext.Current == null || ExecutionContext.Current.UserDataPath.IndexOf(DataFolder, StringComparison.Ordinal) < 0)
+            {
+                new ExecutionContext();
+            }
+            var form = new Form_Main();
+            ExecutionContext.Current.Forms.Add(form);
+            if (path != null) form.DocumentPath = path;
+            form.Show();
+            Pump();
+            return form;
+        }
+
+        public static void Pump(int times = 3)
+        {
+            for (var i = 0; i < times; i++) { Application.DoEvents(); Thread.Sleep(20); }
+        }
+
+        public static T Field<T>(object owner, string name) =>
+            (T)owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(owner);
+
+        public static TextEditorControl Editor(Form_Main form) => Field<TextEditorControl>(form, "tecSource");
+
+        public static void Click(object form, string item)
+        {
+            var control = Field<object>(form, item);
+            if (control is ToolStripItem menu) menu.PerformClick();
+            else ((Button)control).PerformClick();
+            Pump();
+        }
+
+        public static void Select(TextEditorControl editor, int offset, int length)
+        {
+            var document = editor.Document;
+            editor.ActiveTextAreaControl.SelectionManager.SetSelection(document.OffsetToPosition(offset), document.OffsetToPosition(offset + length));
+        }
+
+        /// <summary>Answers the next modal window of type T (found by a timer while it is shown) with the action.</summary>
+        public static void OnDialog<T>(Action<T> answer) where T : Form
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
+                if (dialog == null) return;
+                timer.Stop();
+                timer.Dispose();
+                answer(dialog);
+            };
+            timer.Start();
+        }
+
+        /// <summary>Answers the next message box with the button of that text, and records what it said.</summary>
+        public static void AnswerMessage(string button, List<string> said = null)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                if (box == null) return;
+                timer.Stop();
+                timer.Dispose();
+                said?.Add(Field<string>(box, "msgbox_text"));
+                box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+            };
+            timer.Start();
+        }
+    }
+}
