@@ -121,5 +121,36 @@ namespace ScriptEditor.Tests
             };
             timer.Start();
         }
+    
+        /// <summary>Answers the next file dialog with a path and its Open or Save button.</summary>
+        public static void AnswerFileDialog(string path)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
+                if (dialog == null) return;
+                timer.Stop();
+                timer.Dispose();
+                dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
+                dialog.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
+            };
+            timer.Start();
+        }
+
+        /// <summary>Types text at the caret, as the keyboard would through the editor's text box.</summary>
+        public static void Type(TextEditorControl editor, string text)
+        {
+            var box = editor.ActiveTextAreaControl.TextArea;
+            box.SelectedText = text;
+            Pump(1);
+        }
+
+        public static string Script(string name, string text)
+        {
+            var path = Path.Combine(DataFolder, name);
+            File.WriteAllText(path, text);
+            return path;
+        }
     }
 }

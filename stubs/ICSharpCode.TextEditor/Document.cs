@@ -214,7 +214,7 @@ namespace ICSharpCode.TextEditor.Document
         }
 
         internal static string ToDisplayText(string value) => LineBreak.Replace(value, "\n");
-        internal static string FromDisplayText(string value) => value.Replace("\n", "\r\n");
+        internal static string FromDisplayText(string value) => LineBreak.Replace(value, "\r\n");
 
         private List<LineSegment> Lines
         {
