@@ -1,0 +1,158 @@
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using GalroRo.Interior.Forms.Dialogs;
+using GalroRo.Utility.VisualFiles.ScriptEditor;
+using Xunit;
+
+namespace ScriptEditor.Tests
+{
+    public class EditTests
+    {
+        private static Form_Main Window(string text) => Ui.NewWindow(Ui.Script("edit.vfs", text));
+
+        [Fact]
+        public void TypingUpdatesTheStatusBarAndUndoRedoStepThroughIt() => Ui.Run(() =>
+        {
+            var window = Window("[&Quit]");
+            var editor = Ui.Editor(window);
+            Ui.Type(editor, "* a\n* b");
+            Assert.Equal("2", Ui.Field<ToolStripStatusLabel>(window, "sbpLines").Text);
+            Assert.Equal("15", Ui.Field<ToolStripStatusLabel>(window, "sbpSize").Text);
+            Assert.Equal("2", Ui.Field<ToolStripStatusLabel>(window, "sbpLine").Text);
+            Assert.Equal("3", Ui.Field<ToolStripStatusLabel>(window, "sbpColumn").Text);
+            Assert.EndsWith(" *", window.Text);
+
+            Ui.Click(window, "miEditUndo");
+            Assert.Equal("[&Quit]", editor.Text);
+            Assert.Equal("VisualFiles Script Editor - edit.vfs", window.Text);
+            Assert.False(Ui.Field<ToolStripMenuItem>(window, "miEditUndo").Enabled);
+            Ui.Click(window, "miEditRedo");
+            Assert.Equal("* a\r\n* b[&Quit]", editor.Text);
+            Assert.EndsWith(" *", window.Text);
+        });
+
+        [Fact]
+        public void ClipboardCommandsAndTheRightClickMenu() => Ui.Run(() =>
+        {
+            var window = Window("[&Assign TF01=\"x\"]");
+            var editor = Ui.Editor(window);
+            Ui.Select(editor, 2, 6);
+            Ui.Click(window, "miEditCopy");
+            Assert.Equal("Assign", Clipboard.GetText());
+            Ui.Click(window, "cmDocumentCut");
+            Assert.Equal("[& TF01=\"x\"]", editor.Text);
+            Ui.Click(window, "miEditPaste");
+            Assert.Equal("[&Assign TF01=\"x\"]", editor.Text);
+            Ui.Click(window, "miEditSelectAll");
+            Assert.Equal(editor.Text, editor.ActiveTextAreaControl.SelectionManager.SelectedText);
+            Ui.Select(editor, 0, 0);
+            Ui.Click(window, "miEditCopyAll");
+            Assert.Equal("[&Assign TF01=\"x\"]", Clipboard.GetText());
+            Ui.Select(editor, 9, 4);
+            Ui.Click(window, "miEditCopyFormatted");
+            Assert.Equal("TF01", Clipboard.GetText());
+            Assert.Same(Ui.Field<ContextMenuStrip>(window, "cmDocument"), editor.ActiveTextAreaControl.TextArea.ContextMenuStrip);
+        });
+
+        [Fact]
+        public void ChangeCaseOfTheSelection() => Ui.Run(() =>
+        {
+            var window = Window("[&assign tf01=\"big red\"]");
+            var editor = Ui.Editor(window);
+            Ui.Select(editor, 2, 11);
+            Ui.Click(window, "miEditCaseUpper");
+            Assert.Equal("[&ASSIGN TF01=\"big red\"]", editor.Text);
+            Ui.Select(editor, 15, 7);
+            Ui.Click(window, "miEditCaseCapitalise");
+            Assert.Equal("[&ASSIGN TF01=\"Big Red\"]", editor.Text);
+            Ui.Select(editor, 0, editor.Text.Length);
+            Ui.Click(window, "cmDocCaseLower");
+            Assert.Equal("[&assign tf01=\"big red\"]", editor.Text);
+        });
+
+        [Fact]
+        public void CommentAndUncommentTheSelectedLines() => Ui.Run(() =>
+        {
+            var window = Window("[&If IF01=\"1\"]\r\n\t[&Quit]\r\n[&EndIf]");
+            var editor = Ui.Editor(window);
+            Ui.Select(editor, 3, 16);
+            Ui.Click(window, "miEditComment");
+            Assert.Equal("*{&If IF01=\"1\"}\r\n*\t{&Quit}\r\n[&EndIf]", editor.Text);
+            Ui.Click(window, "miEditUnComment");
+            Assert.Equal("[&If IF01=\"1\"]\r\n\t[&Quit]\r\n[&EndIf]", editor.Text);
+        });
+
+        [Fact]
+        public void IndentAndOutdentTheSelectedLines() => Ui.Run(() =>
+        {
+            var window = Window("[&If IF01=\"1\"]\r\n[&Quit]\r\n[&EndIf]");
+            var editor = Ui.Editor(window);
+            Ui.Select(editor, 16, 3);
+            Ui.Click(window, "miEditIndentInc");
+            Assert.Equal("[&If IF01=\"1\"]\r\n\t[&Quit]\r\n[&EndIf]", editor.Text);
+            Ui.Click(window, "tbbOutdent");
+            Assert.Equal("[&If IF01=\"1\"]\r\n[&Quit]\r\n[&EndIf]", editor.Text);
+        });
+
+        [Fact]
+        public void FindFindNextAndNotFound() => Ui.Run(() =>
+        {
+            var window = Window("[&Assign TF01=\"1\"]\r\n[&Assign TF02=TF01]");
+            var editor = Ui.Editor(window);
+            Ui.Click(window, "miEditFind");
+            var dialog = Ui.Field<SearchReplace>(window, "srdSearchReplace");
+            Assert.True(dialog.Visible);
+            dialog.FindWhat = "tf01";
+            Ui.Click(dialog, "btnFindNext");
+            Assert.Equal(9, editor.ActiveTextAreaControl.SelectionManager.SelectionCollection[0].Offset);
+            Ui.Click(window, "miEditFindNext");
+            Assert.Equal(34, editor.ActiveTextAreaControl.SelectionManager.SelectionCollection[0].Offset);
+            var said = new List<string>();
+            Ui.AnswerMessage("OK", said);
+            Ui.Click(window, "miEditFindNext");
+            Assert.Equal("The text 'tf01' was not found.", said.Single());
+
+            dialog.SearchDirection = SearchReplace.Direction.Backward;
+            Ui.Click(dialog, "btnFindNext");
+            Assert.Equal(9, editor.ActiveTextAreaControl.SelectionManager.SelectionCollection[0].Offset);
+        });
+
+        [Fact]
+        public void ReplaceAllInTheDocumentOrTheSelection() => Ui.Run(() =>
+        {
+            var window = Window("[&Assign TF01=TF01]\r\n[&Assign TF01=\"x\"]\r\n[&Assign TF01=\"y\"]\r\n");
+            var editor = Ui.Editor(window);
+            Ui.Select(editor, 21, 42);
+            Ui.Click(window, "miEditReplace");
+            var dialog = Ui.Field<SearchReplace>(window, "srdSearchReplace");
+            Assert.Equal(SearchReplace.Scope.Selection, dialog.SearchScope);
+            dialog.FindWhat = "TF01";
+            dialog.ReplaceWith = "LF01";
+            var said = new List<string>();
+            Ui.AnswerMessage("OK", said);
+            Ui.Click(dialog, "btnReplaceAll");
+            Assert.Equal("[&Assign TF01=TF01]\r\n[&Assign LF01=\"x\"]\r\n[&Assign LF01=\"y\"]\r\n", editor.Text);
+            Assert.Equal("2 instances of 'TF01' replaced with 'LF01'.", said.Single());
+
+            dialog.SearchScope = SearchReplace.Scope.Document;
+            Ui.AnswerMessage("OK", said);
+            Ui.Click(dialog, "btnReplaceAll");
+            Assert.Equal("[&Assign LF01=LF01]\r\n[&Assign LF01=\"x\"]\r\n[&Assign LF01=\"y\"]\r\n", editor.Text);
+            Assert.Equal("2 instances of 'TF01' replaced with 'LF01'.", said.Last());
+        });
+
+        [Fact]
+        public void ShowWhitespaceToggles() => Ui.Run(() =>
+        {
+            var window = Window("[&Quit]");
+            var editor = Ui.Editor(window);
+            Assert.False(editor.ShowSpaces);
+            Ui.Click(window, "miEditWhiteSpace");
+            Assert.True(editor.ShowSpaces && editor.ShowTabs && editor.ShowEOLMarkers);
+            Assert.True(Ui.Field<ToolStripButton>(window, "tbbWhitespace").Checked);
+            Ui.Click(window, "tbbWhitespace");
+            Assert.False(editor.ShowSpaces || editor.ShowTabs || editor.ShowEOLMarkers);
+        });
+    }
+}
