@@ -1,0 +1,101 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using GalroRo.Utility.VisualFiles.ScriptEditor;
+using Xunit;
+
+namespace ScriptEditor.Tests
+{
+    public class ToolsTests
+    {
+        private static Form_Main Window(string text) => Ui.NewWindow(Ui.Script("tools.vfs", text));
+
+        [Fact]
+        public void FormatPutsInstructionsOnePerLineIndentedByBlock() => Ui.Run(() =>
+        {
+            var window = Window("[&If IF01=\"1\"][&Assign TF01=\"x\"][&EndIf]");
+            Ui.Click(window, "miToolsFormat");
+            Assert.Equal("[&If IF01=\"1\"]\r\n\t[&Assign TF01=\"x\"]\r\n[&EndIf]", Ui.Editor(window).Text);
+        });
+
+        [Fact]
+        public void CheckFillsTheScriptPartsTree() => Ui.Run(() =>
+        {
+            var window = Window("[&If IF01=\"1\"]\r\n[Assign TF01=MT02]\r\n[&Lookup Ref=\"Client\"]\r\n[&Bogus]");
+            Ui.Editor(window).Text = "[&If PI01=\"1\"]\r\n[Assign TF01=MT02]\r\n[&Lookup Ref=\"Client\"]\r\n[&Bogus]";
+            Ui.Click(window, "miToolsCheck");
+            var parts = Ui.Field<TreeView>(window, "tvScriptParts").Nodes;
+            Assert.Equal(new[] { "Missing '&'", "Command is unknown", "Outstanding end block: If" }, parts[0].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal(new[] { "Assign", "If", "Lookup" }, parts[1].Nodes.Cast<TreeNode>().Select(n => n.Text));
+            Assert.Equal("Client", parts[2].Nodes[0].Text);
+            Assert.Equal("MT02", parts[3].Nodes[0].Text);
+            Assert.Equal("PI01", parts[4].Nodes[0].Text);
+            Assert.Equal("TF01", parts[5].Nodes[0].Text);
+        });
+
+        [Fact]
+        public void RemoveCommentsFromTheSelectedLines() => Ui.Run(() =>
+        {
+            var window = Window("* one\r\n[&Quit]\r\n* two\r\n[&Quit]");
+            Ui.Select(Ui.Editor(window), 0, 18);
+            var said = new List<string>();
+            Ui.AnswerMessage("OK", said);
+            Ui.Click(window, "miToolsRemComments");
+            Assert.Equal("2 comments removed.", said.Single());
+            Assert.Equal("[&Quit]\r\n \r\n[&Quit]", Ui.Editor(window).Text);
+        });
+
+        [Fact]
+        public void CheckSelectsRewritesOldSelectCommands() => Ui.Run(() =>
+        {
+            var window = Window("[&Select Entity, Client, Create]\r\n[&Select Role, Matter]\r\n[&If Status(Select)=\"0\"]\r\n[&EndIf]");
+            var said = new List<string>();
+            Ui.AnswerMessage("OK", said);
+            Ui.Click(window, "miToolsCheckSelect");
+            Assert.Equal("2 commands updated.", said.Single());
+            Assert.Equal("[&CreateEntity Client]\r\n[&SelectRole Matter]\r\n[&If Status(SelectRole)=\"0\"]\r\n[&EndIf]", Ui.Editor(window).Text);
+        });
+
+        [Fact]
+        public void RenumberTempsRenumbersTheRangeAndRechecks() => Ui.Run(() =>
+        {
+            var window = Window("[&Assign TF03=TF05]\r\n[&Assign LF01=TF03]");
+            Ui.OnDialog<Form_RenumberTemps>(dialog =>
+            {
+                Assert.Equal(3, Ui.Field<NumericUpDown>(dialog, "nudSourceStart").Value);
+                Assert.Equal(5, Ui.Field<NumericUpDown>(dialog, "nudSourceEnd").Value);
+                Ui.Field<NumericUpDown>(dialog, "nudDestStart").Value = 10;
+                var preview = Ui.Field<ListView>(dialog, "lvPreview").Items;
+                Assert.Equal("TF03 TF10|TF05 TF11", string.Join("|", preview.Cast<ListViewItem>().Select(i => i.Text + " " + i.SubItems[1].Text)));
+                Ui.Field<Button>(dialog, "btnRenumber").PerformClick();
+            });
+            Ui.Click(window, "miToolsRenumTemps");
+            Assert.Equal("[&Assign TF10=TF11]\r\n[&Assign LF01=TF10]", Ui.Editor(window).Text);
+            Assert.Equal("TF10", Ui.Field<TreeView>(window, "tvScriptParts").Nodes[5].Nodes[1].Text);
+        });
+
+        [Fact]
+        public void OptionsAreAppliedWhenTheyClose() => Ui.Run(() =>
+        {
+            var window = Window("[&Quit]");
+            var folder = Directory.CreateDirectory(Path.Combine(Ui.DataFolder, "Shared")).FullName;
+            Ui.OnDialog<Form_Settings>(dialog =>
+            {
+                var tabs = Ui.Field<TabControl>(dialog, "tcMain");
+                tabs.SelectedIndex = 1;
+                Ui.Field<CheckBox>(dialog, "cbAntiAlisa").Checked = true;
+                tabs.SelectedIndex = 2;
+                Ui.Field<TextBox>(dialog, "tbSnippetName").Text = "Shared";
+                Ui.Field<TextBox>(dialog, "tbSnippetLocation").Text = folder;
+                Ui.Field<Button>(dialog, "btnSnippetAdd").PerformClick();
+                Assert.Equal("Shared", Ui.Field<ListView>(dialog, "lvSnippets").Items.Cast<ListViewItem>().Single().Text);
+                Ui.Field<Button>(dialog, "btnDone").PerformClick();
+            });
+            Ui.Click(window, "miToolsOptions");
+            Assert.True(Ui.Editor(window).UseAntiAliasFont);
+            var roots = Ui.Field<TreeView>(Ui.Field<Control_Snippets>(window, "cntrlSnippets"), "tvBrowser").Nodes;
+            Assert.Equal(new[] { "My Snippets", "Shared" }, roots.Cast<TreeNode>().Select(n => n.Text));
+        });
+    }
+}
