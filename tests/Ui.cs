@@ -138,6 +138,21 @@ namespace ScriptEditor.Tests
             timer.Start();
         }
 
+        /// <summary>Answers the next common dialog of that title (Print, Page Setup) with the button of that text.</summary>
+        public static void AnswerCommonDialog(string title, string button)
+        {
+            var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            timer.Tick += (sender, e) =>
+            {
+                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Text == title && f.Visible);
+                if (dialog == null) return;
+                timer.Stop();
+                timer.Dispose();
+                dialog.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
+            };
+            timer.Start();
+        }
+
         /// <summary>Types text at the caret, as the keyboard would through the editor's text box.</summary>
         public static void Type(TextEditorControl editor, string text)
         {

@@ -1,0 +1,86 @@
+using System;
+using System.Drawing;
+using System.Drawing.Printing;
+using System.IO;
+using System.Linq;
+using System.Text;
+using System.Threading;
+using System.Windows.Forms;
+using GalroRo.Utility.VisualFiles.ScriptEditor;
+using Xunit;
+using ExecutionContext = GalroRo.Utility.VisualFiles.ScriptEditor.ExecutionContext;
+
+namespace ScriptEditor.Tests
+{
+    /// <summary>Printing needs a printer: .ci/run sets up CUPS with its PDF printer.</summary>
+    public class PrintTests
+    {
+        private static string LongScript()
+        {
+            var text = new StringBuilder();
+            for (var i = 1; i <= 120; i++) text.Append("[&Assign TF01=\"" + i + "\"]\r\n");
+            return text.ToString();
+        }
+
+        private static bool Inked(Bitmap page, Rectangle area)
+        {
+            for (var x = area.Left; x < area.Right; x++)
+                for (var y = area.Top; y < area.Bottom; y++)
+                    if (page.GetPixel(x, y).GetBrightness() < 0.5f) return true;
+            return false;
+        }
+
+        [Fact]
+        public void PrintPreviewShowsPagesWithHeaderTextAndFooter() => Ui.Run(() =>
+        {
+            var window = Ui.NewWindow(Ui.Script("long.vfs", LongScript()));
+            PreviewPageInfo[] pages = null;
+            Ui.OnDialog<PrintPreviewDialog>(dialog =>
+            {
+                var controller = new PreviewPrintController();
+                dialog.Document.PrintController = controller;
+                dialog.Document.Print();
+                pages = controller.GetPreviewPageInfo();
+                dialog.Close();
+            });
+            Ui.Click(window, "miFilePrintPreview");
+            Assert.True(pages.Length >= 2);
+            var page = (Bitmap)pages[0].Image;
+            float scaleX = page.Width / 850f, scaleY = page.Height / 1100f;
+            Rectangle Band(int top, int height) => new Rectangle((int)(110 * scaleX), (int)(top * scaleY), (int)(600 * scaleX), (int)(height * scaleY));
+            Assert.True(Inked(page, Band(67, 20)), "header");
+            Assert.True(Inked(page, Band(100, 40)), "script text");
+            Assert.True(Inked(page, Band(1012, 20)), "footer");
+        });
+
+        [Fact]
+        public void PrintWritesThePagesToThePrinter() => Ui.Run(() =>
+        {
+            var window = Ui.NewWindow(Ui.Script("printed.vfs", "[&Quit]\r\n"));
+            var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
+            var before = Directory.Exists(folder) ? Directory.GetFiles(folder).Length : 0;
+            Ui.AnswerCommonDialog("Print", "OK");
+            Ui.Click(window, "miFilePrint");
+            var deadline = DateTime.Now.AddSeconds(30);
+            while ((!Directory.Exists(folder) || Directory.GetFiles(folder).Length == before) && DateTime.Now < deadline) Thread.Sleep(200);
+            Assert.True(Directory.Exists(folder) && Directory.GetFiles(folder).Length > before, "no PDF was written");
+        });
+
+        [Fact]
+        public void PageSetupIsKeptForTheNextPrint() => Ui.Run(() =>
+        {
+            var window = Ui.NewWindow(Ui.Script("setup.vfs", "[&Quit]\r\n"));
+            var editor = Ui.Editor(window);
+            editor.PrintDocument.DefaultPageSettings.Landscape = true;
+            Ui.AnswerCommonDialog("Page Setup", "OK");
+            Ui.Click(window, "miFilePageSetup");
+            Assert.True(ExecutionContext.Current.AppSettings.GetValue("Printing\\Landscape", false));
+
+            var next = Ui.NewWindow(Ui.Script("next.vfs", "[&Quit]\r\n"));
+            Assert.False(Ui.Editor(next).PrintDocument.DefaultPageSettings.Landscape);
+            Ui.OnDialog<PrintPreviewDialog>(dialog => dialog.Close());
+            Ui.Click(next, "miFilePrintPreview");
+            Assert.True(Ui.Editor(next).PrintDocument.DefaultPageSettings.Landscape);
+        });
+    }
+}
