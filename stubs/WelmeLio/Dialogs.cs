@@ -8,6 +8,17 @@ using System.Windows.Forms;
 
 namespace WelmeLio.ApplicationCore.Forms.Dialogs
 {
+    /// <summary>The running program's name, company, version and web address, from its assembly.</summary>
+    internal static class ProgramInfo
+    {
+        private static Assembly Program => Common.ExecutionContextCommon.Current?.GetType().Assembly ?? Assembly.GetEntryAssembly();
+
+        public static string Product => Program.GetCustomAttribute<AssemblyProductAttribute>()?.Product;
+        public static string Company => Program.GetCustomAttribute<AssemblyCompanyAttribute>()?.Company;
+        public static string Version => Program.GetCustomAttribute<AssemblyInformationalVersionAttribute>()?.InformationalVersion;
+        public static string Website => Program.GetCustomAttributes<AssemblyMetadataAttribute>().FirstOrDefault(a => a.Key == "Website")?.Value ?? Company;
+    }
+
     /// <summary>Shows HTMLMessage as readable text beside AboutLogo, its anchors filled from the
     /// program's product name, company and web address.</summary>
     public class AboutDialog : Form
@@ -17,7 +28,7 @@ namespace WelmeLio.ApplicationCore.Forms.Dialogs
 
         public AboutDialog()
         {
-            Text = "About " + Application.ProductName;
+            Text = "About " + ProgramInfo.Product;
             ClientSize = new Size(460, 240);
             FormBorderStyle = FormBorderStyle.FixedDialog;
             MaximizeBox = MinimizeBox = ShowInTaskbar = false;
@@ -36,10 +47,9 @@ namespace WelmeLio.ApplicationCore.Forms.Dialogs
             get => message.Text;
             set
             {
-                var website = Assembly.GetEntryAssembly()?.GetCustomAttributes<AssemblyMetadataAttribute>().FirstOrDefault(a => a.Key == "Website")?.Value ?? Application.CompanyName;
-                var text = value.Replace("<%ProductAnchor%>", Application.ProductName)
-                    .Replace("<%CompanyAnchor%>", Application.CompanyName + " (" + website + ")");
-                text = Regex.Replace(text, @"<%MakeFeedbackURL\('([^']*)'\)%>", m => m.Groups[1].Value + " " + website);
+                var text = value.Replace("<%ProductAnchor%>", ProgramInfo.Product)
+                    .Replace("<%CompanyAnchor%>", ProgramInfo.Company + " (" + ProgramInfo.Website + ")");
+                text = Regex.Replace(text, @"<%MakeFeedbackURL\('([^']*)'\)%>", m => m.Groups[1].Value + " " + ProgramInfo.Website);
                 text = Regex.Replace(text, @"<br\s*/?>|</p>", "\n", RegexOptions.IgnoreCase);
                 message.Text = Regex.Replace(text, "<[^>]*>", string.Empty).Trim();
             }
@@ -62,7 +72,7 @@ namespace WelmeLio.ApplicationCore.Forms.Dialogs
             {
                 Dock = DockStyle.Fill,
                 Padding = new Padding(8),
-                Text = Application.ProductName + " version " + Application.ProductVersion + " is running.\n\nNo update service can be reached from here."
+                Text = ProgramInfo.Product + " version " + ProgramInfo.Version + " is running.\n\nNo update service can be reached from here."
             });
             Controls.Add(ok);
             AcceptButton = CancelButton = ok;
