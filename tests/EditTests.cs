@@ -33,6 +33,28 @@ namespace ScriptEditor.Tests
         });
 
         [Fact]
+        public void UndoDoesNotStepBackPastALoad() => Ui.Run(() =>
+        {
+            var window = Window("[&Quit]");
+            Ui.AnswerFileDialog(Ui.Script("other.vfs", "* other"));
+            Ui.Click(window, "miFileOpen");
+            Ui.Click(window, "miEditUndo");
+            Assert.Equal("* other", Ui.Editor(window).Text);
+        });
+
+        [Fact]
+        public void CommentsInstructionsAndStringsAreColoured() => Ui.Run(() =>
+        {
+            var window = Window("* note\r\n[&Assign TF01=\"x\"]");
+            var box = Ui.Editor(window).ActiveTextAreaControl.TextArea;
+            Ui.Editor(window).Refresh();
+            int Colour(int shown) { box.Select(shown, 1); return box.SelectionColor.ToArgb(); }
+            Assert.Equal(System.Drawing.Color.Green.ToArgb(), Colour(2));
+            Assert.Equal(System.Drawing.Color.Blue.ToArgb(), Colour(9));
+            Assert.Equal(System.Drawing.Color.Maroon.ToArgb(), Colour(22));
+        });
+
+        [Fact]
         public void ClipboardCommandsAndTheRightClickMenu() => Ui.Run(() =>
         {
             var window = Window("[&Assign TF01=\"x\"]");
@@ -100,10 +122,13 @@ namespace ScriptEditor.Tests
         {
             var window = Window("[&Assign TF01=\"1\"]\r\n[&Assign TF02=TF01]");
             var editor = Ui.Editor(window);
+            Ui.Select(editor, 11, 0);
             Ui.Click(window, "miEditFind");
             var dialog = Ui.Field<SearchReplace>(window, "srdSearchReplace");
             Assert.True(dialog.Visible);
+            Assert.Equal("TF01", dialog.FindWhat);
             dialog.FindWhat = "tf01";
+            Ui.Select(editor, 0, 0);
             Ui.Click(dialog, "btnFindNext");
             Assert.Equal(9, editor.ActiveTextAreaControl.SelectionManager.SelectionCollection[0].Offset);
             Ui.Click(window, "miEditFindNext");

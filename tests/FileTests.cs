@@ -90,6 +90,11 @@ namespace ScriptEditor.Tests
             Assert.Equal(Color.LightYellow, Ui.Field<TreeView>(snippetWindow, "tvScriptParts").BackColor);
             Assert.False(Ui.Field<ToolStripMenuItem>(snippetWindow, "miFileOpen").Visible);
             Assert.False(Ui.Field<ToolStripMenuItem>(snippetWindow, "tmiSnippet").Visible);
+
+            var asked = false;
+            Ui.OnDialog<Form_SaveSnippet>(dialog => { asked = true; Ui.Field<Button>(dialog, "btnCancel").PerformClick(); });
+            Ui.Click(snippetWindow, "miFileSaveAs");
+            Assert.True(asked);
         });
 
         [Fact]

@@ -31,6 +31,19 @@ namespace ScriptEditor.Tests
         });
 
         [Fact]
+        public void ASelectionSnippetReplacesTheSelectedLines() => Ui.Run(() =>
+        {
+            var window = Ui.NewWindow(Ui.Script("doc.vfs", "* a\r\n[&Quit]\r\n* b"));
+            File.WriteAllText(Path.Combine(MySnippets, "Wrap.vfs"), "[&If IF01=\"1\"]\r\n<~Selection~>\r\n[&EndIf]");
+            var tree = Tree(window);
+            tree.Nodes[0].Expand();
+            tree.SelectedNode = tree.Nodes[0].Nodes[0];
+            Ui.Select(Ui.Editor(window), 6, 2);
+            Ui.Click(window, "miSnippetInsert");
+            Assert.Equal("* a\r\n[&If IF01=\"1\"]\r\n[&Quit]\r\n[&EndIf]\r\n* b", Ui.Editor(window).Text);
+        });
+
+        [Fact]
         public void NewFolderRenameRefreshAndDelete() => Ui.Run(() =>
         {
             var window = Ui.NewWindow();

@@ -85,6 +85,7 @@ namespace ScriptEditor.Tests
                 var tabs = Ui.Field<TabControl>(dialog, "tcMain");
                 tabs.SelectedIndex = 1;
                 Ui.Field<CheckBox>(dialog, "cbAntiAlisa").Checked = true;
+                Ui.Field<ICSharpCode.TextEditor.TextEditorControl>(dialog, "tecPreview").Font = new System.Drawing.Font("Courier New", 14f);
                 tabs.SelectedIndex = 2;
                 Ui.Field<TextBox>(dialog, "tbSnippetName").Text = "Shared";
                 Ui.Field<TextBox>(dialog, "tbSnippetLocation").Text = folder;
@@ -94,8 +95,14 @@ namespace ScriptEditor.Tests
             });
             Ui.Click(window, "miToolsOptions");
             Assert.True(Ui.Editor(window).UseAntiAliasFont);
+            Assert.Equal(14f, Ui.Editor(window).Font.Size);
             var roots = Ui.Field<TreeView>(Ui.Field<Control_Snippets>(window, "cntrlSnippets"), "tvBrowser").Nodes;
             Assert.Equal(new[] { "My Snippets", "Shared" }, roots.Cast<TreeNode>().Select(n => n.Text));
+
+            new GalroRo.Utility.VisualFiles.ScriptEditor.ExecutionContext();
+            var next = Ui.NewWindow();
+            Assert.True(Ui.Editor(next).UseAntiAliasFont);
+            Assert.Equal(14f, Ui.Editor(next).Font.Size);
         });
     }
 }
