@@ -759,8 +759,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 		/// <summary>
 		/// Keeps lvSnippets in step with slcSnippets row for row, using the collection index as the
-		/// list view index. Insert and SetAt select the affected row unless bHoldSelect is set.
-		/// Remove and Rebuild never change the selection, so e.Index is not used for them.
+		/// list view index. Added and Changed select the affected row unless bHoldSelect is set.
+		/// Removed and Cleared never change the selection, so e.Index is not used for them.
 		/// </summary>
 		private void slcSnippets_ArrayChanged(object sender, GalroRo.Interior.Collections.ArrayChangedEventArgs e)
 		{

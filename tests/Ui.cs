@@ -91,67 +91,45 @@ namespace ScriptEditor.Tests
             editor.ActiveTextAreaControl.SelectionManager.SetSelection(document.OffsetToPosition(offset), document.OffsetToPosition(offset + length));
         }
 
-        /// <summary>Answers the next modal window of type T (found by a timer while it is shown) with the action.</summary>
-        public static void OnDialog<T>(Action<T> answer) where T : Form
+        /// <summary>Once a shown window that fits appears (a timer looks while a modal loop runs), answers it.</summary>
+        private static void WhenShown(Func<Form, bool> fits, Action<Form> answer)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
             timer.Tick += (sender, e) =>
             {
-                var dialog = Application.OpenForms.OfType<T>().FirstOrDefault(f => f.Visible && f.Modal);
-                if (dialog == null) return;
+                var window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && fits(f));
+                if (window == null) return;
                 timer.Stop();
                 timer.Dispose();
-                answer(dialog);
+                answer(window);
             };
             timer.Start();
         }
+
+        /// <summary>Answers the next modal window of type T with the action.</summary>
+        public static void OnDialog<T>(Action<T> answer) where T : Form =>
+            WhenShown(f => f is T && f.Modal, f => answer((T)f));
 
         /// <summary>Answers the next message box with the button of that text, and records what it said.</summary>
-        public static void AnswerMessage(string button, List<string> said = null)
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
+        public static void AnswerMessage(string button, List<string> said = null) =>
+            WhenShown(f => f.GetType().Name == "MessageBoxForm", box =>
             {
-                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
-                if (box == null) return;
-                timer.Stop();
-                timer.Dispose();
                 said?.Add(Field<string>(box, "msgbox_text"));
                 box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
-            };
-            timer.Start();
-        }
-    
+            });
+
         /// <summary>Answers the next file dialog with a path and its Open or Save button.</summary>
-        public static void AnswerFileDialog(string path)
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
+        public static void AnswerFileDialog(string path) =>
+            WhenShown(f => f.GetType().Name == "DialogForm" && f.Controls.OfType<ComboBox>().Any(), dialog =>
             {
-                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Visible);
-                if (dialog == null) return;
-                timer.Stop();
-                timer.Dispose();
                 dialog.Controls.OfType<ComboBox>().First(c => c.DropDownStyle != ComboBoxStyle.DropDownList).Text = path;
                 dialog.Controls.OfType<Button>().First(b => b.Text == "Open" || b.Text == "Save").PerformClick();
-            };
-            timer.Start();
-        }
+            });
 
         /// <summary>Answers the next common dialog of that title (Print, Page Setup) with the button of that text.</summary>
-        public static void AnswerCommonDialog(string title, string button)
-        {
-            var timer = new System.Windows.Forms.Timer { Interval = 50 };
-            timer.Tick += (sender, e) =>
-            {
-                var dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "DialogForm" && f.Text == title && f.Visible);
-                if (dialog == null) return;
-                timer.Stop();
-                timer.Dispose();
-                dialog.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
-            };
-            timer.Start();
-        }
+        public static void AnswerCommonDialog(string title, string button) =>
+            WhenShown(f => f.GetType().Name == "DialogForm" && f.Text == title,
+                dialog => dialog.Controls.OfType<Button>().First(b => b.Text == button).PerformClick());
 
         /// <summary>Types text at the caret, as the keyboard would through the editor's text box.</summary>
         public static void Type(TextEditorControl editor, string text)

@@ -272,8 +272,9 @@ namespace ICSharpCode.TextEditor.Document
 
         internal int FromDisplay(int displayOffset)
         {
-            var line = Lines.Count > 0 ? displayStarts.BinarySearch(displayOffset) : 0;
-            if (line < 0) line = ~line - 1;
+            var lineCount = Lines.Count; // builds displayStarts
+            var line = displayStarts.BinarySearch(displayOffset);
+            if (line < 0) line = Math.Min(~line, lineCount) - 1;
             return PositionToOffset(new Point(displayOffset - displayStarts[line], line));
         }
     }
