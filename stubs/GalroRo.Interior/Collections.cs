@@ -28,8 +28,6 @@ namespace GalroRo.Interior.Collections
 
         public SortedSet(IComparer comparer) { this.comparer = comparer; }
 
-        public int Count => items.Count;
-
         public void Add(object item)
         {
             var index = items.BinarySearch(item, comparer);
