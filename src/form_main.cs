@@ -2262,8 +2262,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 			sMainWindow = ExecutionContext.Current.UserSettings.AddPath("MainWindow");
 			new WelmeLio.ApplicationCore.Forms.SettingsSpecialised.FormPosition(sMainWindow.AddPath("Position")).SettingsToForm(this);
-			this.spltrHorizontal.Top = sMainWindow.GetValue<int>("Sliders\\Horizontal",300);
-			this.spltrVirtical.Left = sMainWindow.GetValue<int>("Sliders\\Virtical",150);
+			// A docked splitter moves by its SplitPosition, the size of the pane it resizes: the
+			// snippets below the stored top of the horizontal one, the left panel for the other.
+			this.spltrHorizontal.SplitPosition = this.pnlLeft.ClientSize.Height - this.spltrHorizontal.Height - sMainWindow.GetValue<int>("Sliders\\Horizontal",300);
+			this.spltrVirtical.SplitPosition = sMainWindow.GetValue<int>("Sliders\\Virtical",150);
 
 			// Acquire editor UI settings
 

@@ -103,6 +103,10 @@ namespace ScriptEditor.Tests
             var path = Ui.Script("exit.vfs", "[&Quit]");
             var window = Ui.NewWindow(path);
             window.SetBounds(40, 50, 700, 600);
+            Ui.Field<Splitter>(window, "spltrVirtical").SplitPosition = 220;
+            Ui.Field<Splitter>(window, "spltrHorizontal").SplitPosition = 120;
+            Ui.Pump();
+            var partsHeight = Ui.Field<TreeView>(window, "tvScriptParts").Height;
             Ui.Click(window, "miEditWhiteSpace");
             Ui.Type(Ui.Editor(window), "*");
             Ui.AnswerMessage("Yes");
@@ -113,6 +117,8 @@ namespace ScriptEditor.Tests
             new ExecutionContext();
             var next = Ui.NewWindow();
             Assert.Equal(new Rectangle(40, 50, 700, 600), next.Bounds);
+            Assert.Equal(220, Ui.Field<TreeView>(next, "tvScriptParts").Width);
+            Assert.Equal(partsHeight, Ui.Field<TreeView>(next, "tvScriptParts").Height);
             Assert.True(Ui.Editor(next).ShowEOLMarkers);
             Assert.True(Ui.Field<ToolStripMenuItem>(next, "miEditWhiteSpace").Checked);
         });

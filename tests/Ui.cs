@@ -21,11 +21,13 @@ namespace ScriptEditor.Tests
 
         private static readonly System.Collections.Concurrent.BlockingCollection<Action> Work = new System.Collections.Concurrent.BlockingCollection<Action>();
         private static Thread uiThread;
+        private static bool stuck;
 
         /// <summary>Runs the body on the one window thread (Mono's windows want a single one), with a
         /// new data folder and no host windows.</summary>
         public static void Run(Action body)
         {
+            if (stuck) throw new TimeoutException("The window thread is still held by an earlier test.");
             if (uiThread == null)
             {
                 uiThread = new Thread(() => { foreach (var work in Work.GetConsumingEnumerable()) work(); }) { IsBackground = true };
@@ -44,11 +46,18 @@ namespace ScriptEditor.Tests
                 catch (Exception e) { failure = e; }
                 finally
                 {
+                    // An answer left over (its window never came) must not answer the next test's windows.
+                    foreach (var timer in Answers) timer.Dispose();
+                    Answers.Clear();
                     foreach (var form in Application.OpenForms.Cast<Form>().ToList()) form.Dispose();
                     done.Set();
                 }
             });
-            if (!done.Wait(TimeSpan.FromSeconds(90))) throw new TimeoutException("The test's window thread did not finish.");
+            if (!done.Wait(TimeSpan.FromSeconds(90)))
+            {
+                stuck = true;
+                throw new TimeoutException("The test's window thread did not finish.");
+            }
             if (failure != null) throw new Exception(failure.Message, failure);
         }
 
@@ -92,9 +101,12 @@ namespace ScriptEditor.Tests
         }
 
         /// <summary>Once a shown window that fits appears (a timer looks while a modal loop runs), answers it.</summary>
+        private static readonly List<System.Windows.Forms.Timer> Answers = new List<System.Windows.Forms.Timer>();
+
         private static void WhenShown(Func<Form, bool> fits, Action<Form> answer)
         {
             var timer = new System.Windows.Forms.Timer { Interval = 50 };
+            Answers.Add(timer);
             timer.Tick += (sender, e) =>
             {
                 var window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && fits(f));
