@@ -168,6 +168,22 @@ namespace ScriptEditor.Tests
         });
 
         [Fact]
+        public void ReplaceChangesTheFoundTextAndFindsTheNext() => Ui.Run(() =>
+        {
+            var window = Window("[&Assign TF01=TF01]");
+            var editor = Ui.Editor(window);
+            Ui.Click(window, "miEditReplace");
+            var dialog = Ui.Field<SearchReplace>(window, "srdSearchReplace");
+            dialog.FindWhat = "TF01";
+            dialog.ReplaceWith = "LF02";
+            Ui.Select(editor, 0, 0);
+            Ui.Click(dialog, "btnFindNext");
+            Ui.Click(dialog, "btnReplace");
+            Assert.Equal("[&Assign LF02=TF01]", editor.Text);
+            Assert.Equal(14, editor.ActiveTextAreaControl.SelectionManager.SelectionCollection[0].Offset);
+        });
+
+        [Fact]
         public void ShowWhitespaceToggles() => Ui.Run(() =>
         {
             var window = Window("[&Quit]");
