@@ -33,13 +33,6 @@ namespace ScriptEditor.Tests
             if (failure != null) System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(failure).Throw();
         }
 
-        private static string Script(string name, string text)
-        {
-            var path = Path.Combine(Ui.DataFolder, name);
-            File.WriteAllText(path, text);
-            return path;
-        }
-
         [Fact]
         public void StartWithNoArgumentsShowsOneBlankEditor() => Ui.Run(() =>
         {
@@ -55,8 +48,8 @@ namespace ScriptEditor.Tests
         [Fact]
         public void StartWithPathsOpensEachExistingScriptAndSkipsMissingOnes() => Ui.Run(() =>
         {
-            var first = Script("first.vfs", "[&Assign TF01=\"a\"]\r\n");
-            var second = Script("second.vfs", "* second\r\n");
+            var first = Ui.Script("first.vfs", "[&Assign TF01=\"a\"]\r\n");
+            var second = Ui.Script("second.vfs", "* second\r\n");
             Start(new[] { first, Path.Combine(Ui.DataFolder, "missing.vfs"), second }, context =>
             {
                 Assert.Equal(2, context.Forms.Count);
@@ -83,7 +76,7 @@ namespace ScriptEditor.Tests
         [Fact]
         public void SecondStartHandsItsScriptsToTheRunningProgram() => Ui.Run(() =>
         {
-            var script = Script("handed.vfs", "[&Quit]\r\n");
+            var script = Ui.Script("handed.vfs", "[&Quit]\r\n");
             Process second = null;
             Start(new string[0], context =>
             {
