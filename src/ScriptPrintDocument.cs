@@ -163,7 +163,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			StringFormat sfFormat;  // String alignment settings.
 
 			rcHeader = new RectangleF();
-			sfFormat = new StringFormat();
+			sfFormat = new StringFormat(StringFormatFlags.NoClip);
 
 			// Size of the beveled rectangle. It will expand all the way to the margins, 
 			// meaning the print document will not overlap with the header. The document 
@@ -223,7 +223,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			String strPage; // Page string.
 
 			rcHeader = new RectangleF();
-			sfFormat = new StringFormat();
+			sfFormat = new StringFormat(StringFormatFlags.NoClip);
 
 			// Size of the beveled rectangle. It will expand all the way to the margins, 
 			// meaning the print document will not overlap with the footer. The document 

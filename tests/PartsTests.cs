@@ -20,8 +20,9 @@ namespace ScriptEditor.Tests
             Assert.Equal(new[] { 2, 9, 23, 35 }, markers.Select(m => m.Offset));
             Assert.Equal(new[] { Color.Yellow, Color.PaleGreen, Color.Yellow, Color.PaleGreen }.Select(c => c.ToArgb()), markers.Select(m => m.Color.ToArgb()));
             var box = editor.ActiveTextAreaControl.TextArea;
-            box.Select(34, 1);
-            Assert.Equal(Color.PaleGreen.ToArgb(), box.SelectionBackColor.ToArgb());
+            Assert.True(Ui.Share(box, 2, 8, Color.Yellow) > 0.5, "Assign in yellow");
+            Assert.True(Ui.Share(box, 35, 39, Color.PaleGreen) > 0.5, "TF01 in pale green");
+            Assert.Equal(0, Ui.Share(box, 0, 2, Color.Yellow));
 
             Ui.Select(editor, 0, 0);
             Ui.Click(window, "tbbSPNext");
@@ -29,6 +30,21 @@ namespace ScriptEditor.Tests
             Assert.Equal("TF01", editor.ActiveTextAreaControl.SelectionManager.SelectedText);
             Ui.Click(window, "tbbSPPrev");
             Assert.Equal("Assign", editor.ActiveTextAreaControl.SelectionManager.SelectedText);
+
+            parts[1].Checked = false;
+            Assert.Equal(0, Ui.Share(box, 2, 8, Color.Yellow));
+
+            // Previous gets back to a highlight that starts one character before the selected one.
+            editor.Text = "[&Assign ,TF01=\"x\"]";
+            Ui.Click(window, "miToolsCheck");
+            parts[0].Nodes[0].Checked = true;
+            parts[1].Checked = true;
+            Ui.Select(editor, 0, 0);
+            Ui.Click(window, "tbbSPNext");
+            var first = editor.ActiveTextAreaControl.SelectionManager.SelectedText;
+            Ui.Click(window, "tbbSPNext");
+            Ui.Click(window, "tbbSPPrev");
+            Assert.Equal(first, editor.ActiveTextAreaControl.SelectionManager.SelectedText);
         });
 
         [Fact]

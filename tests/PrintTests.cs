@@ -54,16 +54,27 @@ namespace ScriptEditor.Tests
         });
 
         [Fact]
-        public void PrintWritesThePagesToThePrinter() => Ui.Run(() =>
+        public void PrintAfterAPreviewWritesTheScriptAndItsHeaderToThePrinter() => Ui.Run(() =>
         {
             var window = Ui.NewWindow(Ui.Script("printed.vfs", "[&Quit]\r\n"));
+            Ui.OnDialog<PrintPreviewDialog>(dialog => dialog.Close());
+            Ui.Click(window, "miFilePrintPreview");
             var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
-            var before = Directory.Exists(folder) ? Directory.GetFiles(folder).Length : 0;
+            var before = Directory.Exists(folder) ? Directory.GetFiles(folder) : new string[0];
             Ui.AnswerCommonDialog("Print", "OK");
             Ui.Click(window, "miFilePrint");
             var deadline = DateTime.Now.AddSeconds(30);
-            while ((!Directory.Exists(folder) || Directory.GetFiles(folder).Length == before) && DateTime.Now < deadline) Thread.Sleep(200);
-            Assert.True(Directory.Exists(folder) && Directory.GetFiles(folder).Length > before, "no PDF was written");
+            string pdf = null;
+            while (pdf == null && DateTime.Now < deadline)
+            {
+                Thread.Sleep(500);
+                pdf = Directory.Exists(folder) ? Directory.GetFiles(folder).Except(before).FirstOrDefault() : null;
+            }
+            Assert.True(pdf != null, "no PDF was written");
+            Thread.Sleep(1000);
+            var text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd();
+            Assert.Contains("[&Quit]", text);
+            Assert.Contains("printed.vfs", text);
         });
 
         [Fact]

@@ -56,6 +56,10 @@ namespace ScriptEditor.Tests
                 var window = (Form_Main)context.Forms[0];
                 Assert.Equal("VisualFiles Script Editor - first.vfs", window.Text);
                 Assert.Equal("[&Assign TF01=\"a\"]\r\n", Ui.Editor(window).Text);
+                // The script opened before its window came is coloured.
+                var box = Ui.Editor(window).ActiveTextAreaControl.TextArea;
+                box.Select(1, 1);
+                Assert.Equal(System.Drawing.Color.Blue.ToArgb(), box.SelectionColor.ToArgb());
                 var parts = Ui.Field<TreeView>(window, "tvScriptParts");
                 Assert.Equal("Assign", parts.Nodes[1].Nodes[0].Text);
                 Assert.Equal("TF01", parts.Nodes[5].Nodes[0].Text);

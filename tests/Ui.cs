@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -149,6 +150,28 @@ namespace ScriptEditor.Tests
             var box = editor.ActiveTextAreaControl.TextArea;
             box.SelectedText = text;
             Pump(1);
+        }
+
+        /// <summary>What the screen shows of a control.</summary>
+        public static Bitmap Shot(Control control)
+        {
+            Pump();
+            var shot = new Bitmap(control.Width, control.Height);
+            using (var graphics = Graphics.FromImage(shot)) graphics.CopyFromScreen(control.PointToScreen(Point.Empty), Point.Empty, shot.Size);
+            return shot;
+        }
+
+        /// <summary>The share of the screen behind a span of text that shows the colour.</summary>
+        public static double Share(ICSharpCode.TextEditor.TextArea box, int start, int end, Color colour)
+        {
+            var shot = Shot(box);
+            Point left = box.GetPositionFromCharIndex(start), right = box.GetPositionFromCharIndex(end);
+            var area = new Rectangle(left.X, left.Y, right.X - left.X, box.Font.Height);
+            var count = 0;
+            for (var x = area.Left; x < area.Right; x++)
+                for (var y = area.Top; y < area.Bottom; y++)
+                    if (shot.GetPixel(x, y).ToArgb() == colour.ToArgb()) count++;
+            return (double)count / (area.Width * area.Height);
         }
 
         public static string Script(string name, string text)

@@ -59,12 +59,13 @@ namespace WelmeLio.Core.Forms.Extensions
             typeof(Control).GetProperty("DoubleBuffered", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(control, true, null);
         }
 
-        /// <summary>Gives a control still on the old default font the system's dialog font.</summary>
+        /// <summary>Gives a control still on the old default font the face of the system's dialog font,
+        /// at the size the form was laid out for.</summary>
         public static void ReplaceDefaultFont(this Control control)
         {
             if (control.Font.Name == Control.DefaultFont.Name && control.Font.Size == Control.DefaultFont.Size && control.Font.Style == FontStyle.Regular)
             {
-                control.Font = SystemFonts.MessageBoxFont;
+                control.Font = new Font(SystemFonts.MessageBoxFont.FontFamily, control.Font.Size, control.Font.Style, control.Font.Unit);
             }
         }
     }
