@@ -845,9 +845,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		private void Settings_Load()
 		{
 			WelmeLio.Core.Settings.Setting sstIntegration = ExecutionContext.Current.AppSettings.AddPath("Integration");
-			// If a key is absent, the checkboxes default to checked and the help file to empty.
-			cbAutoOpen.Checked = sstIntegration.GetValue<bool>("AutoOpen", true);
-			cbAutoSave.Checked = sstIntegration.GetValue<bool>("AutoSave", true);
+			// If a key is absent, auto-open and auto-save are off (as Form_Main reads them), the keyword
+			// prefix is on and the help file is empty.
+			cbAutoOpen.Checked = sstIntegration.GetValue<bool>("AutoOpen", false);
+			cbAutoSave.Checked = sstIntegration.GetValue<bool>("AutoSave", false);
 			tbHelpFile.Text = sstIntegration.GetValue<string>("HelpFile", string.Empty);
 			cbHelpKeywordPrefix.Checked = sstIntegration.GetValue<bool>("HelpKeywordPrefix", true);
 

@@ -2981,8 +2981,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		private void tbbSPPrev_Click(object sender, System.EventArgs e)
 		{
 			// Mirrors Next: the list is walked from the end, and only markers starting strictly
-			// before the selection start, less one, are taken.
-			int ncOffset = this.Document_GetSelectionPosition() - 1;
+			// before the selection start are taken.
+			int ncOffset = this.Document_GetSelectionPosition();
 			int nncOffset, nncLength;
 
 			for (int i = this.tecSource.Document.MarkerStrategy.TextMarker.Count - 1; i >= 0; i--)
@@ -4321,6 +4321,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 				Form_SaveSnippet frmSaveSnippet = new Form_SaveSnippet();
 
 				frmSaveSnippet.SnippetLocations.Add("My Snippets",this.Snippet_PersonalLocation());				
+				SettingStorage.SnippetLocations_Load(ExecutionContext.Current.UserSettings,"Snippets",frmSaveSnippet.SnippetLocations);
 
 				if (frmSaveSnippet.ShowDialog(this) == DialogResult.OK)
 				{

@@ -72,11 +72,13 @@ namespace ScriptEditor.Tests
         public void SaveAsSnippetWritesTheSnippetAndOpensItInSnippetMode() => Ui.Run(() =>
         {
             var window = Ui.NewWindow(Ui.Script("doc.vfs", "[&Assign TF01=\"<~Selection~>\"]"));
+            ExecutionContext.Current.UserSettings["Snippets\\Shared"] = Directory.CreateDirectory(Path.Combine(Ui.DataFolder, "Shared")).FullName;
             Ui.OnDialog<Form_SaveSnippet>(dialog =>
             {
                 var save = Ui.Field<Button>(dialog, "btnSave");
                 Assert.False(save.Enabled);
                 var tree = Ui.Field<TreeView>(Ui.Field<Control_Snippets>(dialog, "cntrlSnippets"), "tvBrowser");
+                Assert.Equal(new[] { "My Snippets", "Shared" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 tree.SelectedNode = tree.Nodes[0];
                 Ui.Field<TextBox>(dialog, "tbName").Text = "Assign";
                 Assert.True(save.Enabled);

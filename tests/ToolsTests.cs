@@ -44,17 +44,32 @@ namespace ScriptEditor.Tests
             Ui.Click(window, "miToolsRemComments");
             Assert.Equal("2 comments removed.", said.Single());
             Assert.Equal("[&Quit]\r\n \r\n[&Quit]", Ui.Editor(window).Text);
+
+            // Each line whose text goes counts, and lines with only instructions count for none.
+            foreach (var (script, count) in new[] { ("[&A]\r\n* one\r\n[&B]\r\n* two\r\n* three\r\n[&C]", 3), ("[&A]\r\n[&B]", 0) })
+            {
+                Ui.Editor(window).Text = script;
+                Ui.Select(Ui.Editor(window), 0, script.Length);
+                Ui.AnswerMessage("OK", said);
+                Ui.Click(window, "miToolsRemComments");
+                Assert.Equal(count + " comments removed.", said.Last());
+            }
         });
 
         [Fact]
         public void CheckSelectsRewritesOldSelectCommands() => Ui.Run(() =>
         {
-            var window = Window("[&Select Entity, Client, Create]\r\n[&Select Role, Matter]\r\n[&If Status(Select)=\"0\"]\r\n[&EndIf]");
+            var window = Window("[&Select Entity, Client, Create]\r\n[&Select Role, Matter]\r\n[&If Status(Select)=\"0\"]\r\n[&EndIf]\r\n[&Select Thing, X]");
             var said = new List<string>();
             Ui.AnswerMessage("OK", said);
             Ui.Click(window, "miToolsCheckSelect");
             Assert.Equal("2 commands updated.", said.Single());
-            Assert.Equal("[&CreateEntity Client]\r\n[&SelectRole Matter]\r\n[&If Status(SelectRole)=\"0\"]\r\n[&EndIf]", Ui.Editor(window).Text);
+            Assert.Equal("[&CreateEntity Client]\r\n[&SelectRole Matter]\r\n[&If Status(SelectRole)=\"0\"]\r\n[&EndIf]\r\n[&Select Thing, X]", Ui.Editor(window).Text);
+
+            // A Select of no known type is left as written and not counted.
+            Ui.AnswerMessage("OK", said);
+            Ui.Click(window, "miToolsCheckSelect");
+            Assert.Equal("0 commands updated.", said.Last());
         });
 
         [Fact]
@@ -76,12 +91,42 @@ namespace ScriptEditor.Tests
         });
 
         [Fact]
+        public void OptionsShowEachControlInsideItsPageAndThePreviewInItsColours() => Ui.Run(() =>
+        {
+            var window = Window("[&Quit]");
+            Ui.OnDialog<Form_Settings>(dialog =>
+            {
+                var tabs = Ui.Field<TabControl>(dialog, "tcMain");
+                Assert.Equal(Control.DefaultFont.Size, Ui.Field<CheckBox>(dialog, "cbAutoOpen").Font.Size);
+                for (var page = 0; page < tabs.TabCount; page++)
+                {
+                    tabs.SelectedIndex = page;
+                    Ui.Pump();
+                    foreach (var control in All(dialog))
+                        Assert.True(control.Parent.ClientRectangle.Contains(control.Bounds), control.Name + " lies outside " + control.Parent.Name);
+                }
+                tabs.SelectedIndex = 1;
+                var preview = Ui.Field<ICSharpCode.TextEditor.TextEditorControl>(dialog, "tecPreview").ActiveTextAreaControl.TextArea;
+                var message = preview.Text.IndexOf("Message");
+                Assert.True(Ui.Share(preview, message, message + 7, new HighlightColors().Commands) > 0.5);
+                Ui.Field<Button>(dialog, "btnDone").PerformClick();
+            });
+            Ui.Click(window, "miToolsOptions");
+        });
+
+        private static IEnumerable<Control> All(Control parent) =>
+            parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(All(c)));
+
+        [Fact]
         public void OptionsAreAppliedWhenTheyClose() => Ui.Run(() =>
         {
             var window = Window("[&Quit]");
             var folder = Directory.CreateDirectory(Path.Combine(Ui.DataFolder, "Shared")).FullName;
             Ui.OnDialog<Form_Settings>(dialog =>
             {
+                // With nothing stored, auto-open and auto-save are off, as the editor reads them.
+                Assert.False(Ui.Field<CheckBox>(dialog, "cbAutoOpen").Checked);
+                Assert.False(Ui.Field<CheckBox>(dialog, "cbAutoSave").Checked);
                 var tabs = Ui.Field<TabControl>(dialog, "tcMain");
                 tabs.SelectedIndex = 1;
                 Ui.Field<CheckBox>(dialog, "cbAntiAlisa").Checked = true;
@@ -96,6 +141,7 @@ namespace ScriptEditor.Tests
             Ui.Click(window, "miToolsOptions");
             Assert.True(Ui.Editor(window).UseAntiAliasFont);
             Assert.Equal(14f, Ui.Editor(window).Font.Size);
+            Assert.False(GalroRo.Utility.VisualFiles.ScriptEditor.ExecutionContext.Current.AppSettings.GetValue("Integration\\AutoOpen", true));
             var roots = Ui.Field<TreeView>(Ui.Field<Control_Snippets>(window, "cntrlSnippets"), "tvBrowser").Nodes;
             Assert.Equal(new[] { "My Snippets", "Shared" }, roots.Cast<TreeNode>().Select(n => n.Text));
 

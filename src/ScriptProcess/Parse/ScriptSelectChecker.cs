@@ -111,10 +111,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 							}
 							break;
 					}
+					nUpdatedCount++;
 				}
-				// Counts every Select, including ones whose type did not match and were left
-				// unconverted.
-				nUpdatedCount++;
 			}
 			else if (scCommand >= ScriptCommand.CreateEntity && scCommand <= ScriptCommand.CreateRole ||
 				scCommand == ScriptCommand.DeleteRelation ||

@@ -51,6 +51,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 			for (int nLine = 0; nLine < asLines.Length; nLine++)
 			{
 				strLine = reRemove.Replace(asLines[nLine], String.Empty);
+				if (strLine.Length < asLines[nLine].Length)
+				{
+					nRemovedCount++;
+				}
 
 				// Whitespace left on the first piece is written only after an instruction has been
 				// seen, so output never starts with leftover spacing.
@@ -61,7 +65,6 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 						strLine = strLine.TrimStart(acTrim);
 						OutputWrite(strLine);
 					}
-					nRemovedCount++;
 				}
 				else if (nLine >= asLines.Length - 1)
 				{
