@@ -72,7 +72,12 @@ namespace ScriptEditor.Tests
             }
             Assert.True(pdf != null, "no PDF was written");
             Thread.Sleep(1000);
-            var text = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }).StandardOutput.ReadToEnd();
+            string text;
+            using (var reader = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))
+            {
+                text = reader.StandardOutput.ReadToEnd();
+                reader.WaitForExit();
+            }
             Assert.Contains("[&Quit]", text);
             Assert.Contains("printed.vfs", text);
         });

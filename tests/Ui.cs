@@ -164,13 +164,13 @@ namespace ScriptEditor.Tests
         /// <summary>The share of the screen behind a span of text that shows the colour.</summary>
         public static double Share(ICSharpCode.TextEditor.TextArea box, int start, int end, Color colour)
         {
-            var shot = Shot(box);
             Point left = box.GetPositionFromCharIndex(start), right = box.GetPositionFromCharIndex(end);
             var area = new Rectangle(left.X, left.Y, right.X - left.X, box.Font.Height);
             var count = 0;
-            for (var x = area.Left; x < area.Right; x++)
-                for (var y = area.Top; y < area.Bottom; y++)
-                    if (shot.GetPixel(x, y).ToArgb() == colour.ToArgb()) count++;
+            using (var shot = Shot(box))
+                for (var x = area.Left; x < area.Right; x++)
+                    for (var y = area.Top; y < area.Bottom; y++)
+                        if (shot.GetPixel(x, y).ToArgb() == colour.ToArgb()) count++;
             return (double)count / (area.Width * area.Height);
         }
 
