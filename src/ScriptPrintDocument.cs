@@ -186,12 +186,12 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			sfFormat.LineAlignment = StringAlignment.Center;
 
 			// Draw the name of the script.
-			ev.Graphics.DrawString(m_strDocumentName, m_fontHeader, Brushes.Black, rcHeader, sfFormat);
+			DrawText(ev.Graphics, m_strDocumentName, rcHeader, sfFormat);
 
 			// Draw the name of the user.
 			sfFormat.Alignment = StringAlignment.Far;
 			sfFormat.LineAlignment = StringAlignment.Center;
-			ev.Graphics.DrawString(m_strUserName, m_fontHeader, Brushes.Black, rcHeader, sfFormat);
+			DrawText(ev.Graphics, m_strUserName, rcHeader, sfFormat);
 
 			return (m_nHeaderHeight - m_nHeaderMargin);
 		}
@@ -245,19 +245,32 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			// Draw the page number.
 			sfFormat.Alignment = StringAlignment.Center;
 			sfFormat.LineAlignment = StringAlignment.Center;
-			ev.Graphics.DrawString(strPage, m_fontHeader, Brushes.Black, rcHeader, sfFormat);
+			DrawText(ev.Graphics, strPage, rcHeader, sfFormat);
 
 			// Draw the print date.
 			sfFormat.Alignment = StringAlignment.Near;
 			sfFormat.LineAlignment = StringAlignment.Center;
-			ev.Graphics.DrawString(m_strDateTime, m_fontHeader, Brushes.Black, rcHeader, sfFormat);
+			DrawText(ev.Graphics, m_strDateTime, rcHeader, sfFormat);
 
 			// Draw the name of the company.
 			sfFormat.Alignment = StringAlignment.Far;
 			sfFormat.LineAlignment = StringAlignment.Center;
-			ev.Graphics.DrawString(m_strCompanyName, m_fontHeader, Brushes.Black, rcHeader, sfFormat);
+			DrawText(ev.Graphics, m_strCompanyName, rcHeader, sfFormat);
 
 			return (m_nHeaderHeight - m_nHeaderMargin);
+		}
+
+		/// <summary>
+		/// Draws header text in the rectangle, given in hundredths of an inch. The text is drawn in
+		/// points, because Mono's printer places text in points whatever the page unit.
+		/// </summary>
+		private void DrawText(Graphics grDraw, String strText, RectangleF rcText, StringFormat sfFormat)
+		{
+			GraphicsUnit guUnit = grDraw.PageUnit;
+
+			grDraw.PageUnit = GraphicsUnit.Point;
+			grDraw.DrawString(strText, m_fontHeader, Brushes.Black, new RectangleF(rcText.X * 0.72f, rcText.Y * 0.72f, rcText.Width * 0.72f, rcText.Height * 0.72f), sfFormat);
+			grDraw.PageUnit = guUnit;
 		}
 
 		/// <summary>

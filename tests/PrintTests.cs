@@ -73,13 +73,17 @@ namespace ScriptEditor.Tests
             Assert.True(pdf != null, "no PDF was written");
             Thread.Sleep(1000);
             string text;
-            using (var reader = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "\"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))
+            using (var reader = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("pdftotext", "-bbox \"" + pdf + "\" -") { UseShellExecute = false, RedirectStandardOutput = true }))
             {
                 text = reader.StandardOutput.ReadToEnd();
                 reader.WaitForExit();
             }
-            Assert.Contains("[&Quit]", text);
-            Assert.Contains("printed.vfs", text);
+            // Each word on the page, with its top and bottom: the header's above the script, the footer's on the page.
+            var words = System.Text.RegularExpressions.Regex.Matches(text, "yMin=\"([0-9.]+)\" xMax=\"[0-9.]+\" yMax=\"([0-9.]+)\">([^<]*)<")
+                .Cast<System.Text.RegularExpressions.Match>().ToLookup(m => m.Groups[3].Value, m => (top: double.Parse(m.Groups[1].Value), bottom: double.Parse(m.Groups[2].Value)));
+            Assert.True(words["printed.vfs"].Single().bottom <= words["[&amp;Quit]"].Single().top, "the header's name is above the script");
+            Assert.Contains(Environment.UserName, words.Select(w => w.Key));
+            Assert.Contains("www.welmelio.eu", words.Select(w => w.Key));
         });
 
         [Fact]
