@@ -33,6 +33,23 @@ namespace ScriptEditor.Tests
         });
 
         [Fact]
+        public void TypingAfterAClickPastTheEndOfAColouredLineStaysOnThatLine() => Ui.Run(() =>
+        {
+            var window = Window("[&If IF01=\"1\"]\r\n[&EndIf]");
+            var editor = Ui.Editor(window);
+            var box = editor.ActiveTextAreaControl.TextArea;
+            foreach (var typed in new[] { "x", "y" })
+            {
+                // The mouse and keyboard of the X display: a click right of the first line's end, then a key.
+                var past = box.PointToScreen(box.GetPositionFromCharIndex(box.Text.IndexOf('\n')));
+                Ui.X("mousemove " + (past.X + 100) + " " + (past.Y + 4) + " click 1");
+                Ui.X("type " + typed);
+                editor.Refresh();
+            }
+            Assert.Equal("[&If IF01=\"1\"]xy\r\n[&EndIf]", editor.Text);
+        });
+
+        [Fact]
         public void UndoDoesNotStepBackPastALoad() => Ui.Run(() =>
         {
             var window = Window("[&Quit]");

@@ -152,6 +152,14 @@ namespace ScriptEditor.Tests
             Pump(1);
         }
 
+        /// <summary>Sends the X display a user's input through xdotool, and lets the window take it.</summary>
+        public static void X(string command)
+        {
+            using (var tool = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("xdotool", command) { UseShellExecute = false }))
+                tool.WaitForExit();
+            Pump(10);
+        }
+
         /// <summary>What the screen shows of a control.</summary>
         public static Bitmap Shot(Control control)
         {
