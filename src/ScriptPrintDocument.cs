@@ -261,15 +261,21 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		}
 
 		/// <summary>
-		/// Draws header text in the rectangle, given in hundredths of an inch. The text is drawn in
-		/// points, because Mono's printer places text in points whatever the page unit.
+		/// Draws header text in the rectangle, given in hundredths of an inch. For a printer the text
+		/// is drawn in points, because Mono's printer places text in points whatever the page unit; a
+		/// preview's page honours the unit.
 		/// </summary>
 		private void DrawText(Graphics grDraw, String strText, RectangleF rcText, StringFormat sfFormat)
 		{
 			GraphicsUnit guUnit = grDraw.PageUnit;
+			Single flScale = 1f;
 
-			grDraw.PageUnit = GraphicsUnit.Point;
-			grDraw.DrawString(strText, m_fontHeader, Brushes.Black, new RectangleF(rcText.X * 0.72f, rcText.Y * 0.72f, rcText.Width * 0.72f, rcText.Height * 0.72f), sfFormat);
+			if (!m_pdWrap.PrintController.IsPreview)
+			{
+				grDraw.PageUnit = GraphicsUnit.Point;
+				flScale = 0.72f;
+			}
+			grDraw.DrawString(strText, m_fontHeader, Brushes.Black, new RectangleF(rcText.X * flScale, rcText.Y * flScale, rcText.Width * flScale, rcText.Height * flScale), sfFormat);
 			grDraw.PageUnit = guUnit;
 		}
 

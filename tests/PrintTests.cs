@@ -35,28 +35,36 @@ namespace ScriptEditor.Tests
         {
             var window = Ui.NewWindow(Ui.Script("long.vfs", LongScript()));
             PreviewPageInfo[] pages = null;
+            PageSettings settings = null;
             Ui.OnDialog<PrintPreviewDialog>(dialog =>
             {
                 var controller = new PreviewPrintController();
                 dialog.Document.PrintController = controller;
                 dialog.Document.Print();
                 pages = controller.GetPreviewPageInfo();
+                settings = dialog.Document.DefaultPageSettings;
                 dialog.Close();
             });
             Ui.Click(window, "miFilePrintPreview");
             Assert.True(pages.Length >= 2);
             var page = (Bitmap)pages[0].Image;
-            float scaleX = page.Width / 850f, scaleY = page.Height / 1100f;
-            Rectangle Band(int top, int height) => new Rectangle((int)(110 * scaleX), (int)(top * scaleY), (int)(600 * scaleX), (int)(height * scaleY));
-            Assert.True(Inked(page, Band(67, 20)), "header");
-            Assert.True(Inked(page, Band(100, 40)), "script text");
-            Assert.True(Inked(page, Band(1012, 20)), "footer");
+            // Areas in hundredths of an inch, from the margins: the bands lie 10 outside them and are 25 high.
+            var scale = page.Width / (float)settings.PaperSize.Width;
+            int left = settings.Margins.Left, right = settings.PaperSize.Width - settings.Margins.Right;
+            int top = settings.Margins.Top, bottom = settings.PaperSize.Height - settings.Margins.Bottom;
+            Rectangle Area(int x, int y, int width, int height) => new Rectangle((int)(x * scale), (int)(y * scale), (int)(width * scale), (int)(height * scale));
+            // The user name and the company, right in their bands and clear of the bands' edges.
+            Assert.True(Inked(page, Area(right - 150, top - 31, 153, 17)), "header");
+            Assert.True(Inked(page, Area(right - 150, bottom + 14, 153, 17)), "footer");
+            // The first script line below the header band.
+            Assert.False(Inked(page, Area(left, top - 7, right - left, 6)), "between the header and the script");
+            Assert.True(Inked(page, Area(left, top, 150, 12)), "script text");
         });
 
         [Fact]
         public void PrintAfterAPreviewWritesTheScriptAndItsHeaderToThePrinter() => Ui.Run(() =>
         {
-            var window = Ui.NewWindow(Ui.Script("printed.vfs", "[&Quit]\r\n"));
+            var window = Ui.NewWindow(Ui.Script("printed.vfs", "[&Quit]\r\n\t[&Quit]\r\n"));
             Ui.OnDialog<PrintPreviewDialog>(dialog => dialog.Close());
             Ui.Click(window, "miFilePrintPreview");
             var folder = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), "PDF");
@@ -79,9 +87,11 @@ namespace ScriptEditor.Tests
                 reader.WaitForExit();
             }
             // Each word on the page, with its top and bottom: the header's above the script, the footer's on the page.
-            var words = System.Text.RegularExpressions.Regex.Matches(text, "yMin=\"([0-9.]+)\" xMax=\"[0-9.]+\" yMax=\"([0-9.]+)\">([^<]*)<")
-                .Cast<System.Text.RegularExpressions.Match>().ToLookup(m => m.Groups[3].Value, m => (top: double.Parse(m.Groups[1].Value), bottom: double.Parse(m.Groups[2].Value)));
-            Assert.True(words["printed.vfs"].Single().bottom <= words["[&amp;Quit]"].Single().top, "the header's name is above the script");
+            var words = System.Text.RegularExpressions.Regex.Matches(text, "xMin=\"([0-9.]+)\" yMin=\"([0-9.]+)\" xMax=\"[0-9.]+\" yMax=\"([0-9.]+)\">([^<]*)<")
+                .Cast<System.Text.RegularExpressions.Match>().ToLookup(m => m.Groups[4].Value, m => (left: double.Parse(m.Groups[1].Value), top: double.Parse(m.Groups[2].Value), bottom: double.Parse(m.Groups[3].Value)));
+            var lines = words["[&amp;Quit]"].ToList();
+            Assert.True(words["printed.vfs"].Single().bottom <= lines[0].top, "the header's name is above the script");
+            Assert.True(lines[1].left - lines[0].left > 15, "the tab indents the second line");
             Assert.Contains(Environment.UserName, words.Select(w => w.Key));
             Assert.Contains("www.welmelio.eu", words.Select(w => w.Key));
         });

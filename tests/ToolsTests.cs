@@ -107,11 +107,43 @@ namespace ScriptEditor.Tests
                 }
                 tabs.SelectedIndex = 1;
                 var preview = Ui.Field<ICSharpCode.TextEditor.TextEditorControl>(dialog, "tecPreview").ActiveTextAreaControl.TextArea;
+                // Coloured when the page first shows: the comment in green.
+                Assert.True(Ui.Share(preview, 0, preview.Text.IndexOf('\n'), System.Drawing.Color.Green) > 0, "comment in green");
                 var message = preview.Text.IndexOf("Message");
                 Assert.True(Ui.Share(preview, message, message + 7, new HighlightColors().Commands) > 0.5);
                 Ui.Field<Button>(dialog, "btnDone").PerformClick();
             });
             Ui.Click(window, "miToolsOptions");
+        });
+
+        [Fact]
+        public void AfterAFontChangeATabIndentedLineShowsItsHighlightBehindItsWordAndNoGap() => Ui.Run(() =>
+        {
+            var window = Window("[&If IF01=\"1\"]\r\n\t[&Assign PO01=\"Yes\"]\r\n[&EndIf]\r\n");
+            Ui.Click(window, "miToolsCheck");
+            Ui.Field<TreeView>(window, "tvScriptParts").Nodes[1].Checked = true;
+            Ui.OnDialog<Form_Settings>(dialog =>
+            {
+                Ui.Field<ICSharpCode.TextEditor.TextEditorControl>(dialog, "tecPreview").Font = new System.Drawing.Font("Consolas", 14f, System.Drawing.FontStyle.Bold);
+                Ui.Field<Button>(dialog, "btnDone").PerformClick();
+            });
+            Ui.Click(window, "miToolsOptions");
+            var box = Ui.Editor(window).ActiveTextAreaControl.TextArea;
+            var top = box.GetPositionFromCharIndex(box.Text.IndexOf('\t')).Y;
+            var charWidth = box.GetPositionFromCharIndex(1).X - box.GetPositionFromCharIndex(0).X;
+            // The tab-indented line as the screen shows it: the columns with ink, and the first with yellow.
+            var ink = new List<int>();
+            var yellow = -1;
+            using (var shot = Ui.Shot(box))
+                for (var x = 0; x < shot.Width; x++)
+                    for (var y = top; y < top + box.Font.Height; y++)
+                    {
+                        var pixel = shot.GetPixel(x, y);
+                        if (pixel.ToArgb() == System.Drawing.Color.Yellow.ToArgb() && yellow < 0) yellow = x;
+                        if (pixel.R + pixel.G + pixel.B < 384) { ink.Add(x); break; }
+                    }
+            Assert.InRange(ink.Zip(ink.Skip(1), (left, right) => right - left).Max(), 1, 2 * charWidth);
+            Assert.InRange(yellow - ink[0], charWidth, 3 * charWidth);
         });
 
         private static IEnumerable<Control> All(Control parent) =>
