@@ -107,7 +107,8 @@ namespace ScriptEditor.Tests
                 }
                 tabs.SelectedIndex = 1;
                 var preview = Ui.Field<ICSharpCode.TextEditor.TextEditorControl>(dialog, "tecPreview").ActiveTextAreaControl.TextArea;
-                // Coloured when the page first shows: the comment in green.
+                // Coloured once the page has first shown and the editor's colouring timer has ticked: the comment in green.
+                Ui.Pump(20);
                 Assert.True(Ui.Share(preview, 0, preview.Text.IndexOf('\n'), System.Drawing.Color.Green) > 0, "comment in green");
                 var message = preview.Text.IndexOf("Message");
                 Assert.True(Ui.Share(preview, message, message + 7, new HighlightColors().Commands) > 0.5);
