@@ -50,6 +50,26 @@ namespace ScriptEditor.Tests
         });
 
         [Fact]
+        public void TheColouringAfterTypingKeepsTheViewWhereItWas() => Ui.Run(() =>
+        {
+            var blocks = Enumerable.Range(0, 150).Select(n => "*** block " + n + "\r\n[&If IF01=\"N\"]\r\n\t[&Assign TF01=\"x\"]\r\n[&End If]");
+            var window = Window(string.Join("\r\n", blocks));
+            var editor = Ui.Editor(window);
+            var box = editor.ActiveTextAreaControl.TextArea;
+            int Top() => Enumerable.Range(0, 600).First(line => box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(line)).Y >= 0);
+            editor.ActiveTextAreaControl.Caret.Position = new System.Drawing.Point(0, 300);
+            Ui.Pump(20);
+            var top = Top();
+            Assert.True(top > 250);
+            var twelfth = box.PointToScreen(box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(top + 11)));
+            Ui.X("mousemove " + (twelfth.X + 100) + " " + (twelfth.Y + 4) + " click 1");
+            Ui.X("type abc");
+            Ui.Pump(20);
+            Assert.Equal(top, Top());
+            Assert.Equal(top + 11, editor.ActiveTextAreaControl.Caret.Line);
+        });
+
+        [Fact]
         public void UndoDoesNotStepBackPastALoad() => Ui.Run(() =>
         {
             var window = Window("[&Quit]");
