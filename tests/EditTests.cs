@@ -52,11 +52,10 @@ namespace ScriptEditor.Tests
         [Fact]
         public void TheColouringAfterTypingKeepsTheViewWhereItWas() => Ui.Run(() =>
         {
-            var blocks = Enumerable.Range(0, 150).Select(n => "*** block " + n + "\r\n[&If IF01=\"N\"]\r\n\t[&Assign TF01=\"x\"]\r\n[&End If]");
-            var window = Window(string.Join("\r\n", blocks));
+            var window = Window(Ui.LongScript());
             var editor = Ui.Editor(window);
             var box = editor.ActiveTextAreaControl.TextArea;
-            int Top() => Enumerable.Range(0, 600).First(line => box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(line)).Y >= 0);
+            int Top() => Ui.FirstShownLine(box);
             editor.ActiveTextAreaControl.Caret.Position = new System.Drawing.Point(0, 300);
             Ui.Pump(20);
             var top = Top();
@@ -67,6 +66,40 @@ namespace ScriptEditor.Tests
             Ui.Pump(20);
             Assert.Equal(top, Top());
             Assert.Equal(top + 11, editor.ActiveTextAreaControl.Caret.Line);
+        });
+
+        [Fact]
+        public void PageDownMovesTheCaretAndWithShiftSelects() => Ui.Run(() =>
+        {
+            var window = Window(Ui.LongScript());
+            var editor = Ui.Editor(window);
+            var box = editor.ActiveTextAreaControl.TextArea;
+            var thirteenth = box.PointToScreen(box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(12)));
+            Ui.X("mousemove " + (thirteenth.X + 30) + " " + (thirteenth.Y + 4) + " click 1");
+            Ui.X("key Next");
+            var line = editor.ActiveTextAreaControl.Caret.Line;
+            Assert.Equal(Ui.FirstShownLine(box) + 12, line);
+            Assert.Equal((line + 1).ToString(), Ui.Field<ToolStripStatusLabel>(window, "sbpLine").Text);
+
+            Ui.X("key shift+Next");
+            var selection = editor.ActiveTextAreaControl.SelectionManager.SelectionCollection.Single();
+            Assert.Equal(line, editor.Document.GetLineNumberForOffset(selection.Offset));
+            Assert.True(editor.ActiveTextAreaControl.Caret.Line > line + 20);
+        });
+
+        [Fact]
+        public void DownOrPageUpToAShorterColouredLineKeepsTheCaretOnIt() => Ui.Run(() =>
+        {
+            var window = Window(Ui.LongScript());
+            var editor = Ui.Editor(window);
+            var box = editor.ActiveTextAreaControl.TextArea;
+            Ui.Pump(20);
+            var assignEnd = box.PointToScreen(box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(3) - 2));
+            Ui.X("mousemove " + (assignEnd.X + 20) + " " + (assignEnd.Y + 4) + " click 1");
+            Ui.X("key Down");
+            Assert.Equal(new System.Drawing.Point(8, 3), editor.ActiveTextAreaControl.Caret.Position);
+            Ui.X("key Next key Prior");
+            Assert.Equal(new System.Drawing.Point(8, 3), editor.ActiveTextAreaControl.Caret.Position);
         });
 
         [Fact]
@@ -202,6 +235,27 @@ namespace ScriptEditor.Tests
             Ui.Click(dialog, "btnReplaceAll");
             Assert.Equal("[&Assign LF01=LF01]\r\n[&Assign LF01=\"x\"]\r\n[&Assign LF01=\"y\"]\r\n", editor.Text);
             Assert.Equal("2 instances of 'TF01' replaced with 'LF01'.", said.Last());
+        });
+
+        [Fact]
+        public void TheScrollBarShowsAfterReplaceAllAndItsMessage() => Ui.Run(() =>
+        {
+            var window = Window(Ui.LongScript());
+            var box = Ui.Editor(window).ActiveTextAreaControl.TextArea;
+            Ui.Click(window, "miEditReplace");
+            var dialog = Ui.Field<SearchReplace>(window, "srdSearchReplace");
+            dialog.SearchScope = SearchReplace.Scope.Document;
+            dialog.FindWhat = "TF01";
+            dialog.ReplaceWith = "LF01";
+            // The message stays up past the colouring timer, as it does for a user.
+            var wait = new Timer { Interval = 500 };
+            wait.Tick += (sender, e) => { wait.Dispose(); Ui.AnswerMessage("OK"); };
+            wait.Start();
+            Ui.Click(dialog, "btnReplaceAll");
+            Ui.Click(dialog, "btnClose");
+            Assert.StartsWith("*** block 0\r\n[&If IF01=\"N\"]\r\n\t[&Assign LF01", Ui.Editor(window).Text);
+            var scrollBar = (ScrollBar)typeof(TextBoxBase).GetField("vscroll", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(box);
+            Assert.True(scrollBar.Visible);
         });
 
         [Fact]

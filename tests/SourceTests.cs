@@ -83,6 +83,22 @@ namespace ScriptEditor.Tests
         });
 
         [Fact]
+        public void AReloadShowsTheTopOfTheScript() => Ui.Run(() =>
+        {
+            var host = Host("Script Matter.RichEdit20W", Ui.LongScript());
+            var window = Ui.NewWindow();
+            Ui.OnDialog<OpenSourceDialog_Form>(dialog => Ui.Field<Button>(dialog, "btnOK").PerformClick());
+            Ui.Click(window, "miFileOpenSource");
+            var editor = Ui.Editor(window);
+            editor.ActiveTextAreaControl.Caret.Position = new System.Drawing.Point(3, 300);
+            Ui.Pump();
+            Assert.True(Ui.FirstShownLine(editor.ActiveTextAreaControl.TextArea) > 250);
+            File.WriteAllText(Path.Combine(host, "Script Matter.RichEdit20W"), "* changed\r\n" + Ui.LongScript());
+            Activate(window);
+            Assert.Equal(0, Ui.FirstShownLine(editor.ActiveTextAreaControl.TextArea));
+        });
+
+        [Fact]
         public void OutsideChangeReloadsSilentlyOrAsksWhenThereAreEdits() => Ui.Run(() =>
         {
             var host = Host("Script Matter.RichEdit20W", "[&Quit]");

@@ -20,6 +20,21 @@ namespace ScriptEditor.Tests
         });
 
         [Fact]
+        public void FormatKeepsTheCaretsLineAndColumnAndTheView() => Ui.Run(() =>
+        {
+            var window = Window(Ui.LongScript(false));
+            var editor = Ui.Editor(window);
+            var box = editor.ActiveTextAreaControl.TextArea;
+            editor.ActiveTextAreaControl.Caret.Position = new System.Drawing.Point(3, 63);
+            Ui.Pump();
+            var top = Ui.FirstShownLine(box);
+            Ui.Click(window, "miToolsFormat");
+            Assert.Equal(Ui.LongScript(), editor.Text);
+            Assert.Equal(new System.Drawing.Point(3, 63), editor.ActiveTextAreaControl.Caret.Position);
+            Assert.Equal(top, Ui.FirstShownLine(box));
+        });
+
+        [Fact]
         public void CheckFillsTheScriptPartsTree() => Ui.Run(() =>
         {
             var window = Window("[&If IF01=\"1\"]\r\n[Assign TF01=MT02]\r\n[&Lookup Ref=\"Client\"]\r\n[&Bogus]");

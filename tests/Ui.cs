@@ -160,6 +160,14 @@ namespace ScriptEditor.Tests
             Pump(10);
         }
 
+        /// <summary>A script of 600 lines: 150 blocks of a comment, an If, an Assign (tab-indented when formatted) and an EndIf.</summary>
+        public static string LongScript(bool formatted = true) => string.Join("\r\n", Enumerable.Range(0, 150)
+            .Select(n => "*** block " + n + "\r\n[&If IF01=\"N\"]\r\n" + (formatted ? "\t" : "") + "[&Assign TF01=\"x\"]\r\n[&EndIf]"));
+
+        /// <summary>The first line the text area shows whole.</summary>
+        public static int FirstShownLine(ICSharpCode.TextEditor.TextArea box) =>
+            Enumerable.Range(0, box.Lines.Length).First(line => box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(line)).Y >= 0);
+
         /// <summary>What the screen shows of a control.</summary>
         public static Bitmap Shot(Control control)
         {
