@@ -41,8 +41,7 @@ namespace ScriptEditor.Tests
             foreach (var typed in new[] { "x", "y" })
             {
                 // The mouse and keyboard of the X display: a click right of the first line's end, then a key.
-                var past = box.PointToScreen(box.GetPositionFromCharIndex(box.Text.IndexOf('\n')));
-                Ui.X("mousemove " + (past.X + 100) + " " + (past.Y + 4) + " click 1");
+                Ui.ClickRightOf(box, box.Text.IndexOf('\n'), 100);
                 Ui.X("type " + typed);
                 editor.Refresh();
             }
@@ -60,8 +59,7 @@ namespace ScriptEditor.Tests
             Ui.Pump(20);
             var top = Top();
             Assert.True(top > 250);
-            var twelfth = box.PointToScreen(box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(top + 11)));
-            Ui.X("mousemove " + (twelfth.X + 100) + " " + (twelfth.Y + 4) + " click 1");
+            Ui.ClickRightOf(box, box.GetFirstCharIndexFromLine(top + 11), 100);
             Ui.X("type abc");
             Ui.Pump(20);
             Assert.Equal(top, Top());
@@ -74,8 +72,7 @@ namespace ScriptEditor.Tests
             var window = Window(Ui.LongScript());
             var editor = Ui.Editor(window);
             var box = editor.ActiveTextAreaControl.TextArea;
-            var thirteenth = box.PointToScreen(box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(12)));
-            Ui.X("mousemove " + (thirteenth.X + 30) + " " + (thirteenth.Y + 4) + " click 1");
+            Ui.ClickRightOf(box, box.GetFirstCharIndexFromLine(12), 30);
             Ui.X("key Next");
             var line = editor.ActiveTextAreaControl.Caret.Line;
             Assert.Equal(Ui.FirstShownLine(box) + 12, line);
@@ -94,8 +91,7 @@ namespace ScriptEditor.Tests
             var editor = Ui.Editor(window);
             var box = editor.ActiveTextAreaControl.TextArea;
             Ui.Pump(20);
-            var assignEnd = box.PointToScreen(box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(3) - 2));
-            Ui.X("mousemove " + (assignEnd.X + 20) + " " + (assignEnd.Y + 4) + " click 1");
+            Ui.ClickRightOf(box, box.GetFirstCharIndexFromLine(3) - 2, 20);
             Ui.X("key Down");
             Assert.Equal(new System.Drawing.Point(8, 3), editor.ActiveTextAreaControl.Caret.Position);
             Ui.X("key Next key Prior");

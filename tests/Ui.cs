@@ -168,6 +168,13 @@ namespace ScriptEditor.Tests
         public static int FirstShownLine(ICSharpCode.TextEditor.TextArea box) =>
             Enumerable.Range(0, box.Lines.Length).First(line => box.GetPositionFromCharIndex(box.GetFirstCharIndexFromLine(line)).Y >= 0);
 
+        /// <summary>Clicks the X display's mouse this many pixels right of a character of the text area.</summary>
+        public static void ClickRightOf(ICSharpCode.TextEditor.TextArea box, int index, int pixels)
+        {
+            var point = box.PointToScreen(box.GetPositionFromCharIndex(index));
+            X("mousemove " + (point.X + pixels) + " " + (point.Y + 4) + " click 1");
+        }
+
         /// <summary>What the screen shows of a control.</summary>
         public static Bitmap Shot(Control control)
         {
