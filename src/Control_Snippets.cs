@@ -314,6 +314,11 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 						Directory.CreateDirectory(strFullPath);
 						TreeNode tnNewNode = Node_AddBranch(tnCurrent, strName);
 						tnCurrent.Expand();
+						// A folder not read yet gets no node added; expanding it reads the new one.
+						if(tnNewNode == null)
+						{
+							tnNewNode = TreePathToNode(tnCurrent, strName);
+						}
 						tnNewNode.BeginEdit();
 					}
 					catch(Exception ex)
@@ -365,7 +370,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		}
 
 		/// <summary>
-		/// A file is tried first; otherwise the current folder is deleted with everything in it.
+		/// A file is tried first; otherwise the current folder is deleted with everything in it. A
+		/// snippet whose file is gone deletes nothing.
 		/// </summary>
 		public void DeleteCurrent()
 		{
@@ -374,7 +380,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 			strPath = CurrentPath;
 
-			if(strPath.Length == 0)
+			if(strPath.Length == 0 && Current_File == null)
 			{
 				strPath = CurrentLocation;
 				bIsFolder = true;
@@ -847,8 +853,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 		/// <summary>
 		/// Inverse of NodeToFilePath for one root: "C:\Snips\Util\Trim.vfs" under "C:\Snips" gives
-		/// "Util\Trim". strExtPath must be at least as long as the root directory. A root without a
-		/// SnippetLocation tag gives an empty string.
+		/// "Util\Trim". A root without a SnippetLocation tag, or whose directory does not begin
+		/// strExtPath, gives an empty string.
 		/// </summary>
 		private string GetTreePath(TreeNode tnRoot, string strExtPath)
 		{
@@ -856,7 +862,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 			SnippetLocation slRoot = tnRoot.Tag as SnippetLocation;
 
-			if(slRoot != null)
+			if(slRoot != null && string.Compare(strExtPath, 0, slRoot.Directory, 0, slRoot.Directory.Length, true) == 0)
 			{
 				strPath = strExtPath.Remove(0, slRoot.Directory.Length).Trim(new char[]{ Path.DirectorySeparatorChar } );
 
@@ -939,14 +945,19 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		}
 
 		/// <summary>
-		/// Resetting to the placeholder makes the next expand read the new directory; text and
-		/// image stay as they were.
+		/// Resetting to the placeholder makes the next expand read the new directory; text stays
+		/// as it was, and a root whose directory now exists gets the folder image.
 		/// </summary>
 		private void Node_UpdateRoot(int nIndex)
 		{
 			SnippetLocation slLoc = slcSnippets[nIndex];
 
 			TreeNode tnRoot = tvBrowser.Nodes[nIndex];
+			if(Directory.Exists(slLoc.Directory))
+			{
+				tnRoot.ImageIndex = 0;
+				tnRoot.SelectedImageIndex = 1;
+			}
 			tnRoot.Tag = slLoc;
 			tnRoot.Nodes.Clear();
 			tnRoot.Nodes.Add(new TreeNode("_#Refresh#_"));

@@ -55,9 +55,9 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
         public bool OpenDocument(string strFileName, bool bDocumentMode)
         {
             bool bError = false;
+            Form_Main document = null;
 
-            // Any exception is swallowed, so the caller sees false unless a window was opened
-            // first.
+            // An exception is shown, and the caller sees false unless a window was opened first.
             try
             {
                 // The long form of the name is used both for the lookup and as the stored path, so
@@ -65,7 +65,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
                 var filename = Windows.Helper.Shell.GetLongFilename(strFileName);
                 if (File.Exists(filename))
                 {
-                    var document = FindDocument(filename);
+                    document = FindDocument(filename);
                     if (document == null)
                     {
                         document = CreateDocumentWindow(false);
@@ -79,7 +79,16 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
                     document.Activate();
                 }
             }
-            catch (Exception) { }
+            catch (Exception ex)
+            {
+                // A window made for a file that failed to load was never shown; it is dropped.
+                if (document != null && !document.Visible)
+                {
+                    Forms.Remove(document);
+                    document.Dispose();
+                }
+                System.Windows.Forms.MessageBox.Show("The following error occurred opening the script:\n\n" + ex.Message, "VisualFiles Script Editor Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
+            }
 
             return bError;
         }

@@ -815,8 +815,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		}
 
 		/// <summary>
-		/// Appends a new entry whenever the name box is not empty, even if that name already
-		/// exists. An empty location is accepted.
+		/// Adds the boxes' entry whenever the name box is not empty; a name already listed has
+		/// its location updated instead. An empty location is accepted.
 		/// </summary>
 		private void SnippetEdit_Save()
 		{

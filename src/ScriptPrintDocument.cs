@@ -94,7 +94,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			m_strUserName = Environment.UserName;
 			// The header font is created once per job and released in EndPrint, so EndPrint must
 			// follow a BeginPrint.
-			m_fontHeader = new Font("Ariel", 10f, FontStyle.Bold);
+			m_fontHeader = new Font("Arial", 10f, FontStyle.Bold);
 		}
 
 		/// <summary>
@@ -324,7 +324,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			pfPoints[5].Y = rcBeveled.Bottom - nBevel;
 
 			// Fill the polygon which should be the top left bevel.
-			grDraw.FillPolygon(new SolidBrush(Color.FromArgb(223, 223, 223)), pfPoints);
+			using (SolidBrush sbFill = new SolidBrush(Color.FromArgb(223, 223, 223)))
+				grDraw.FillPolygon(sbFill, pfPoints);
 			#endregion
 
 			#region Draw the Bottom Right of the Bevel
@@ -354,7 +355,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			pfPoints[5].Y = rcBeveled.Top + nBevel;
 
 			// Fill the polygon which should be the bottom right bevel.
-			grDraw.FillPolygon(new SolidBrush(Color.FromArgb(159, 159, 159)), pfPoints);
+			using (SolidBrush sbFill = new SolidBrush(Color.FromArgb(159, 159, 159)))
+				grDraw.FillPolygon(sbFill, pfPoints);
 
 			#endregion
 
@@ -367,7 +369,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			rcBase.Height = rcBeveled.Height - (2 * nBevel);
 
 			// Fill the rectangle which should be the base.
-			grDraw.FillRectangle(new SolidBrush(Color.FromArgb(191, 191, 191)), rcBase);
+			using (SolidBrush sbFill = new SolidBrush(Color.FromArgb(191, 191, 191)))
+				grDraw.FillRectangle(sbFill, rcBase);
 			#endregion
 
 			// The outline is drawn last so it stays on top of all three fills.

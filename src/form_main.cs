@@ -2388,6 +2388,13 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 				if (drCheck == DialogResult.Yes)
 				{
 					this.Editor_SaveLast();
+					// A save that failed or was cancelled leaves the changes counted, and the
+					// window stays open with them.
+					if (this.nChangeCount != 0)
+					{
+						e.Cancel = true;
+						return;
+					}
 				}
 
 				// Save UI settings
@@ -4345,6 +4352,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 				catch (Exception exNewException)
 				{
 					MessageBox.Show(this,"The following error occurred saving the snippet:\n\n" + exNewException.Message,"VisualFiles Script Editor Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
+					// The snippet was not written, so it is not opened.
+					return;
 				}
 
 				finally

@@ -169,6 +169,13 @@ namespace ScriptEditor.Tests
             Assert.Equal("*{&If IF01=\"1\"}\r\n*\t{&Quit}\r\n[&EndIf]", editor.Text);
             Ui.Click(window, "miEditUnComment");
             Assert.Equal("[&If IF01=\"1\"]\r\n\t[&Quit]\r\n[&EndIf]", editor.Text);
+
+            // Lines after the last instruction come back too.
+            editor.Text = "[&Quit]\r\n* note\r\nend";
+            Ui.Select(editor, 0, editor.Text.Length);
+            Ui.Click(window, "miEditComment");
+            Ui.Click(window, "miEditUnComment");
+            Assert.Equal("[&Quit]\r\n* note\r\nend", editor.Text);
         });
 
         [Fact]

@@ -111,6 +111,16 @@ namespace ScriptEditor.Tests
             var partsHeight = Ui.Field<TreeView>(window, "tvScriptParts").Height;
             Ui.Click(window, "miEditWhiteSpace");
             Ui.Type(Ui.Editor(window), "*");
+            // A save that fails leaves the window open with its changes.
+            var said = new List<string>();
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.None))
+            {
+                Ui.AnswerMessage("Yes", said, () => Ui.AnswerMessage("OK", said));
+                Ui.Click(window, "miFileExit");
+            }
+            Assert.StartsWith("The following error occurred saving the script:", said.Last());
+            Assert.Single(ExecutionContext.Current.Forms);
+            Assert.Equal("VisualFiles Script Editor - exit.vfs *", window.Text);
             Ui.AnswerMessage("Yes");
             Ui.Click(window, "miFileExit");
             Assert.Equal("*[&Quit]", File.ReadAllText(path));

@@ -53,6 +53,11 @@ namespace ScriptEditor.Tests
             var window = Ui.NewWindow(Ui.Script("parts.vfs", "[&Assign TF01=MT01]\r\n"));
             Ui.Click(window, "tbbSPCopy");
             Assert.Equal("Commands\r\n\tAssign\r\nReferences\r\nData Field\r\n\tMT01\r\nSession Temporary\r\n\tTF01", Clipboard.GetText());
+            // Fields are listed by kind, data fields first, each kind under one heading.
+            Ui.Editor(window).Text = "[&Assign PI01=LF01]\r\n[&Assign MT01=RT01]";
+            Ui.Click(window, "miToolsCheck");
+            Ui.Click(window, "tbbSPCopy");
+            Assert.EndsWith("Data Field\r\n\tMT01\r\n\tRT01\r\nInput Parameter\r\n\tPI01\r\nLocal Temporary\r\n\tLF01", Clipboard.GetText());
             Ui.Click(window, "pmiClear");
             Assert.All(Ui.Field<TreeView>(window, "tvScriptParts").Nodes.Cast<TreeNode>(), n => Assert.Empty(n.Nodes));
         });

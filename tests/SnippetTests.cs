@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -41,6 +42,15 @@ namespace ScriptEditor.Tests
             Ui.Select(Ui.Editor(window), 6, 2);
             Ui.Click(window, "miSnippetInsert");
             Assert.Equal("* a\r\n[&If IF01=\"1\"]\r\n[&Quit]\r\n[&EndIf]\r\n* b", Ui.Editor(window).Text);
+
+            // A snippet that opens with the selection leaves the caret where the selection went in.
+            File.WriteAllText(Path.Combine(MySnippets, "Note.vfs"), "<~Selection~>\r\n* noted");
+            Ui.Click(window, "miSnippetRefresh");
+            tree.SelectedNode = tree.Nodes[0].Nodes.Cast<TreeNode>().First(n => n.Text == "Note");
+            Ui.Select(Ui.Editor(window), 0, 2);
+            Ui.Click(window, "miSnippetInsert");
+            Assert.StartsWith("* a\r\n* noted\r\n", Ui.Editor(window).Text);
+            Assert.Equal(0, Ui.Editor(window).ActiveTextAreaControl.Caret.Offset);
         });
 
         [Fact]
@@ -70,6 +80,26 @@ namespace ScriptEditor.Tests
             Ui.Click(window, "miSnippetDelete");
             Assert.False(File.Exists(Path.Combine(MySnippets, "Later.vfs")));
             Assert.Single(tree.Nodes[0].Nodes);
+
+            // New Folder in a folder not yet expanded: the folder shows, with its name being edited.
+            var said = new List<string>();
+            Ui.AnswerMessage("OK", said);
+            tree.SelectedNode = tree.Nodes[0].Nodes[0];
+            Ui.Click(window, "miSnippetNewFolder");
+            Assert.Empty(said);
+            Assert.True(Directory.Exists(Path.Combine(MySnippets, "Blocks", "New Folder")));
+            var created = tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "New Folder");
+            Assert.True(created.IsEditing);
+            created.EndEdit(true);
+
+            // Deleting a snippet whose file went outside the editor deletes nothing else.
+            File.WriteAllText(Path.Combine(MySnippets, "Blocks", "Gone.vfs"), "*");
+            Ui.Click(window, "miSnippetRefresh");
+            tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().Single(n => n.Text == "Gone");
+            File.Delete(Path.Combine(MySnippets, "Blocks", "Gone.vfs"));
+            Ui.AnswerMessage("Yes");
+            Ui.Click(window, "miSnippetDelete");
+            Assert.True(Directory.Exists(Path.Combine(MySnippets, "Blocks", "New Folder")));
         });
 
         [Fact]

@@ -17,6 +17,11 @@ namespace ScriptEditor.Tests
             var window = Window("[&If IF01=\"1\"][&Assign TF01=\"x\"][&EndIf]");
             Ui.Click(window, "miToolsFormat");
             Assert.Equal("[&If IF01=\"1\"]\r\n\t[&Assign TF01=\"x\"]\r\n[&EndIf]", Ui.Editor(window).Text);
+
+            // The end of an inner loop closes the If left open in it, and not the outer loop.
+            Ui.Editor(window).Text = "[&ForEach MT01][&ForEach MT02][&If IF01=\"1\"][&EndFor][&Quit][&EndFor]";
+            Ui.Click(window, "miToolsFormat");
+            Assert.Equal("[&ForEach MT01]\r\n\t[&ForEach MT02]\r\n\t\t[&If IF01=\"1\"]\r\n\t[&EndFor]\r\n\t[&Quit]\r\n[&EndFor]", Ui.Editor(window).Text);
         });
 
         [Fact]

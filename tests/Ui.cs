@@ -123,12 +123,13 @@ namespace ScriptEditor.Tests
         public static void OnDialog<T>(Action<T> answer) where T : Form =>
             WhenShown(f => f is T && f.Modal, f => answer((T)f));
 
-        /// <summary>Answers the next message box with the button of that text, and records what it said.</summary>
-        public static void AnswerMessage(string button, List<string> said = null) =>
-            WhenShown(f => f.GetType().Name == "MessageBoxForm", box =>
+        /// <summary>Answers the next message box that has a button of that text with it, records what it said, then does what is next.</summary>
+        public static void AnswerMessage(string button, List<string> said = null, Action next = null) =>
+            WhenShown(f => f.GetType().Name == "MessageBoxForm" && f.Controls.OfType<Button>().Any(b => b.Text.Replace("&", "") == button), box =>
             {
                 said?.Add(Field<string>(box, "msgbox_text"));
                 box.Controls.OfType<Button>().First(b => b.Text.Replace("&", "") == button).PerformClick();
+                next?.Invoke();
             });
 
         /// <summary>Answers the next file dialog with a path and its Open or Save button.</summary>

@@ -179,11 +179,12 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess
 			int nResult = 0;
 			ScriptField sfComp = (ScriptField)obj;
 
-			if (Orientation.Data != this.VFType && Orientation.Data != sfComp.VFType)
+			if (this.VFType != sfComp.VFType)
 			{
 				// Kinds are compared by their flag values, so Import sorts before ParamInput and
-				// so on. Data fields and other kinds are compared by prefix text instead.
-				nResult = (int)this.VFType - (int)sfComp.VFType;
+				// so on; Data, the high bit, is negative as an int and comes first, as in the
+				// script parts tree. Fields of one kind are compared by prefix text.
+				nResult = ((int)this.VFType < (int)sfComp.VFType) ? -1 : 1;
 			}
 			else
 			{

@@ -8,7 +8,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptStorage
     {
         /// <summary>
         /// FileInfo caches its state, so Exists and IsReadOnly reflect the file as it was when
-        /// first queried unless refreshed.
+        /// first queried unless refreshed; DestinationExists refreshes it.
         /// </summary>
         private FileInfo m_fiFile;
 
@@ -75,6 +75,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptStorage
 
         public bool DestinationExists()
         {
+            m_fiFile.Refresh();
             return (m_fiFile.Exists);
         }
     }

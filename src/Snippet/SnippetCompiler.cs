@@ -38,7 +38,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.Snippet
 		private int		m_nCurrentBlockPos;
 		private int		m_nCurrentBlockLength;
 		private ReplaceScope m_rsResult = ReplaceScope.None;
-		private int		m_nResultPos = 0;
+		private int		m_nResultPos = -1;
 
 		public SnippetCompiler()
 		{
@@ -243,12 +243,12 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.Snippet
 		}
 
 		/// <summary>
-		/// Records the position once. A later call keeps the first value, unless that value was 0,
-		/// which is the case when the insertion tag opens the snippet.
+		/// Records the position once; -1 means none is recorded yet. A later call keeps the first
+		/// value, which is 0 when the insertion tag opens the snippet.
 		/// </summary>
 		protected void OutputUpdateResultPos()
 		{
-			if (0 == m_nResultPos)
+			if (-1 == m_nResultPos)
 			{
 				m_nResultPos = m_sbOutput.Length;
 			}

@@ -63,7 +63,13 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.Snippet
 					{
 						m_nIndex = nIndex;
 						m_strName = value;
+						_NotifyChange();
 					}
+				}
+				else
+				{
+					m_strName = value;
+					_NotifyChange();
 				}
 			}
 		}
@@ -88,9 +94,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.Snippet
 
 		public override int GetHashCode()
 		{
-			// The hash uses the exact case of the name while equality ignores case, so "A" and "a"
-			// are equal but can hash differently.
-			return m_strName.GetHashCode();
+			// Equality ignores case, so the hash does too.
+			return m_strName.ToLower().GetHashCode();
 		}
 
 		int IComparable.CompareTo(object obj)

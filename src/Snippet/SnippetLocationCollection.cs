@@ -209,8 +209,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.Snippet
 
 		public bool IsSynchronized
 		{
-			// This reports synchronized, but no locking is done here.
-			get { return true; }
+			// No locking is done here.
+			get { return false; }
 		}
 
 		public object SyncRoot
@@ -303,13 +303,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.Snippet
 			{
 				if(m_alContainer[nOldIndex] == iaChild)
 				{
-					// IndexOf returned negative, so this complement only turns it back into a
-					// non-negative number. It is not a sorted insert point.
-					nResult = ~nNewIndex;
+					// The entry is put back in its own slot, so no entry's index changes; the
+					// name setter raises the change event.
+					nResult = nOldIndex;
 					m_alContainer.RemoveAt(nOldIndex);
-					// Removing the old slot first shifts later positions down by one, so the
-					// target is adjusted to match. The moved entry keeps its old owner index, and
-					// no change event is raised.
 					if(nOldIndex < nResult) { --nResult; }
 					m_alContainer.Insert(nResult, iaChild);
 				}

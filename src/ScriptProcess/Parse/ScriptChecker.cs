@@ -27,7 +27,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 		private Regex reField = new Regex(@"((?<=\W)|^)(?<fld>[A-Z]{2,3}\d{1,3})((?=\W)|$)",
 			RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
-		private Regex reReference = new Regex("Ref(\\s)?=(\\s)?\"(?<ref>[^\")]*)\"",
+		private Regex reReference = new Regex("Ref(\\s)?=(\\s)?\"(?<ref>[^\"]*)\"",
 			RegexOptions.IgnoreCase | RegexOptions.Compiled);
 
 		private Regex reStatus = new Regex(@"Status\((\s)?(?<command>[^\)]*)(\s)?\)",

@@ -338,7 +338,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 			strBlock = strSource.Substring(nPos, strSource.Length - nPos);
 			if (strBlock.Length > 0)
 			{
-				OutputUnCommentBlock(sbMarked, strBlock, false, true);
+				OutputUnCommentBlock(sbMarked, strBlock, true, nPos == 0);
 			}
 
 			return sbMarked.ToString();
@@ -683,8 +683,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 				}
 				else if (btExit != BranchType.If && stkIndent.Contains(btExit))
 				{
-					// Stops at the first block that is neither If nor the one being closed, so
-					// only a run of Ifs and the target are removed.
+					// Stops after the block being closed, or at the first block that is neither If
+					// nor that one, so only a run of Ifs and the target are removed.
 					while (stkIndent.Count > 0)
 					{
 						BranchType btPop = (BranchType)stkIndent.Peek();
@@ -693,6 +693,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 							break;
 						}
 						stkIndent.Pop();
+						if (btPop == btExit)
+						{
+							break;
+						}
 					}
 				}
 			}

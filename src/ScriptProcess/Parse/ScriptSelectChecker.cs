@@ -36,11 +36,12 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 		}
 		
 		/// <summary>
-		/// Resets the count so it reflects only this script.
+		/// Resets the count and the latest select so they reflect only this script.
 		/// </summary>
 		public override void ProcessScript(string strSource)
 		{
 			nUpdatedCount = 0;
+			scLastSelect = ScriptCommand.Unknown;
 			base.ProcessScript(strSource);
 		}
 
