@@ -303,12 +303,9 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.Snippet
 			{
 				if(m_alContainer[nOldIndex] == iaChild)
 				{
-					// The entry is put back in its own slot, so no entry's index changes; the
-					// name setter raises the change event.
+					// The entry stays in its own slot, so no entry's index changes; the name
+					// setter raises the change event.
 					nResult = nOldIndex;
-					m_alContainer.RemoveAt(nOldIndex);
-					if(nOldIndex < nResult) { --nResult; }
-					m_alContainer.Insert(nResult, iaChild);
 				}
 			}
 			else
