@@ -54,7 +54,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
         // INTERFACE
         public bool OpenDocument(string strFileName, bool bDocumentMode)
         {
-            bool bError = false;
+            bool bOpened = false;
             Form_Main document = null;
 
             // An exception is shown, and the caller sees false unless a window was opened first.
@@ -74,7 +74,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
                         document.MakeFormVisible();
                         // The result is true only when a new window was opened. Bringing an
                         // already open document forward returns false.
-                        bError = true;
+                        bOpened = true;
                     }
                     document.Activate();
                 }
@@ -90,12 +90,12 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
                 System.Windows.Forms.MessageBox.Show("The following error occurred opening the script:\n\n" + ex.Message, "VisualFiles Script Editor Error", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
             }
 
-            return bError;
+            return bOpened;
         }
 
         public bool NewDocument(bool bDocumentMode)
         {
-            bool bError = false;
+            bool bCreated = false;
 
             try
             {
@@ -103,17 +103,17 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
                 document.DocumentEditMode = bDocumentMode;
                 document.MakeFormVisible();
                 document.Activate();
-                bError = true;
+                bCreated = true;
             }
             catch (Exception) { }
 
-            return bError;
+            return bCreated;
         }
 
         // INTERNAL
         private int ProcessFileList(IEnumerable<string> astrFiles, CmdLineParsed cmdLineParsed, bool bUseEmpty)
         {
-            var errorCount = 0;
+            var handledCount = 0;
 
             foreach (var file in astrFiles)
             {
@@ -131,11 +131,11 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
                     document.Activate();
                     // This counts every existing file, whether it opened in a new window or an
                     // open one was brought forward. Missing paths are skipped and not counted.
-                    errorCount++;
+                    handledCount++;
                 }
             }
 
-            return errorCount;
+            return handledCount;
         }
 
         private Form_Main FindDocument(string strDocumentPath)
@@ -168,9 +168,9 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
                     }
                 }
             }
-            var document2 = new Form_Main();
-            Forms.Add(document2);
-            return document2;
+            var newDocument = new Form_Main();
+            Forms.Add(newDocument);
+            return newDocument;
         }
 
         // ENTRY
