@@ -2260,7 +2260,6 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			
 			// Load size & postition settings
 
-			sMainWindow = ExecutionContext.Current.UserSettings.AddPath("MainWindow");
 			new WelmeLio.ApplicationCore.Forms.SettingsSpecialised.FormPosition(sMainWindow.AddPath("Position")).SettingsToForm(this);
 			// A docked splitter moves by its SplitPosition, the size of the pane it resizes: the
 			// snippets below the stored top of the horizontal one, the left panel for the other.
@@ -2464,10 +2463,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 		private void miFileSaveSelAsSnippet_Click(object sender, System.EventArgs e)
 		{
-			int nLine1, nLine2;
-			this.Document_GetCurrentWholeLines(out nLine1,out nLine2);
+			int nOffset, nLength;
+			this.Document_GetCurrentWholeLines(out nOffset,out nLength);
 
-			string strScript = this.tecSource.Document.GetText(nLine1,nLine2);
+			string strScript = this.tecSource.Document.GetText(nOffset,nLength);
 
 			if (strScript.Length > 0)
 			{
@@ -2779,15 +2778,15 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 		private void miToolsRemComments_Click(object sender, System.EventArgs e)
 		{
-			int nLine1, nLine2;
+			int nOffset, nLength;
 			ScriptStripper scStrip = new ScriptStripper();
 			
-			this.Document_GetCurrentWholeLines(out nLine1,out nLine2);			
-			scStrip.ProcessScript(this.tecSource.Document.GetText(nLine1,nLine2));			
-			this.Document_UpdateText(nLine1,nLine2,scStrip.Processed);
+			this.Document_GetCurrentWholeLines(out nOffset,out nLength);			
+			scStrip.ProcessScript(this.tecSource.Document.GetText(nOffset,nLength));			
+			this.Document_UpdateText(nOffset,nLength,scStrip.Processed);
 			// Re-selects the processed block from its start offset so that its new length is shown
 			// selected.
-			this.Document_SetSelection(nLine1,scStrip.Processed.Length);
+			this.Document_SetSelection(nOffset,scStrip.Processed.Length);
 
 			MessageBox.Show(this,scStrip.LinesRemoved.ToString() + " comments removed.","Action Complete");
 
@@ -2968,17 +2967,17 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			// Starting one past the selection start skips the marker that is currently selected,
 			// so repeated presses move on. The first marker in list order at or after that point
 			// wins.
-			int ncOffset = this.Document_GetSelectionPosition() + 1;
-			int nncOffset, nncLength;
+			int nSelectionOffset = this.Document_GetSelectionPosition() + 1;
+			int nMarkerOffset, nMarkerLength;
 		
 			foreach(TextMarker tmComp in this.tecSource.Document.MarkerStrategy.TextMarker)
 			{
-				nncOffset = tmComp.Offset;
-				nncLength = tmComp.Length;
+				nMarkerOffset = tmComp.Offset;
+				nMarkerLength = tmComp.Length;
 
-				if (nncOffset >= ncOffset)
+				if (nMarkerOffset >= nSelectionOffset)
 				{
-					this.Document_SetSelection(nncOffset,nncLength);
+					this.Document_SetSelection(nMarkerOffset,nMarkerLength);
 					this.tecSource.ActiveTextAreaControl.ScrollTo(this.tecSource.Document.GetLineNumberForOffset(tmComp.Offset));
 					break;
 				}
@@ -2989,19 +2988,19 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		{
 			// Mirrors Next: the list is walked from the end, and only markers starting strictly
 			// before the selection start are taken.
-			int ncOffset = this.Document_GetSelectionPosition();
-			int nncOffset, nncLength;
+			int nSelectionOffset = this.Document_GetSelectionPosition();
+			int nMarkerOffset, nMarkerLength;
 
 			for (int i = this.tecSource.Document.MarkerStrategy.TextMarker.Count - 1; i >= 0; i--)
 			{
 				TextMarker tmComp = this.tecSource.Document.MarkerStrategy.TextMarker[i];
 				 
-				nncOffset = tmComp.Offset;
-				nncLength = tmComp.Length;
+				nMarkerOffset = tmComp.Offset;
+				nMarkerLength = tmComp.Length;
 
-				if (nncOffset < ncOffset)
+				if (nMarkerOffset < nSelectionOffset)
 				{
-					this.Document_SetSelection(nncOffset,nncLength);
+					this.Document_SetSelection(nMarkerOffset,nMarkerLength);
 					this.tecSource.ActiveTextAreaControl.ScrollTo(this.tecSource.Document.GetLineNumberForOffset(tmComp.Offset));
 					break;
 				}
@@ -3292,11 +3291,11 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 			if (this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection.Count > 0)
 			{
-				ICSharpCode.TextEditor.Document.ISelection sElection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
+				ICSharpCode.TextEditor.Document.ISelection sSelection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
 
 				// More than one line break in the selection marks it as a block, and the search is
 				// limited to it. A shorter selection is instead used as the text to find.
-				if (Format.LineBreak.Matches(sElection.SelectedText).Count > 1)
+				if (Format.LineBreak.Matches(sSelection.SelectedText).Count > 1)
 				{
 					this.srdSearchReplace.SearchScope = SearchReplace.Scope.Selection;
 					nSRScopeOffset = this.Document_GetSelectionPosition();
@@ -3759,46 +3758,46 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 		private void Editor_Indent()
 		{
-			int nLine1, nLine2;
+			int nOffset, nLength;
 			string strIndented;
 
-			this.Document_GetCurrentWholeLines(out nLine1,out nLine2);
-			strIndented = Format.BlockIndent(this.tecSource.Document.GetText(nLine1,nLine2));			
-			this.Document_UpdateText(nLine1,nLine2,strIndented);
-			this.Document_SetSelection(nLine1,strIndented.Length);
+			this.Document_GetCurrentWholeLines(out nOffset,out nLength);
+			strIndented = Format.BlockIndent(this.tecSource.Document.GetText(nOffset,nLength));			
+			this.Document_UpdateText(nOffset,nLength,strIndented);
+			this.Document_SetSelection(nOffset,strIndented.Length);
 		}
 
 		private void Editor_Outdent()
 		{
-			int nLine1, nLine2;
+			int nOffset, nLength;
 			string strOutdented;
 
-			this.Document_GetCurrentWholeLines(out nLine1,out nLine2);
-			strOutdented = Format.BlockOutdent(this.tecSource.Document.GetText(nLine1,nLine2));			
-			this.Document_UpdateText(nLine1,nLine2,strOutdented);
-			this.Document_SetSelection(nLine1,strOutdented.Length);
+			this.Document_GetCurrentWholeLines(out nOffset,out nLength);
+			strOutdented = Format.BlockOutdent(this.tecSource.Document.GetText(nOffset,nLength));			
+			this.Document_UpdateText(nOffset,nLength,strOutdented);
+			this.Document_SetSelection(nOffset,strOutdented.Length);
 		}
 
 		private void Editor_Comment()
 		{
-			int nLine1, nLine2;
+			int nOffset, nLength;
 			string strCommented;
 
-			this.Document_GetCurrentWholeLines(out nLine1,out nLine2);
-			strCommented = ScriptParser.CommentOut(this.tecSource.Document.GetText(nLine1,nLine2));
-			this.Document_UpdateText(nLine1,nLine2,strCommented);
-			this.Document_SetSelection(nLine1,strCommented.Length);
+			this.Document_GetCurrentWholeLines(out nOffset,out nLength);
+			strCommented = ScriptParser.CommentOut(this.tecSource.Document.GetText(nOffset,nLength));
+			this.Document_UpdateText(nOffset,nLength,strCommented);
+			this.Document_SetSelection(nOffset,strCommented.Length);
 		}
 
 		private void Editor_UnComment()
 		{
-			int nLine1, nLine2;
+			int nOffset, nLength;
 			string strUncommented;
 
-			this.Document_GetCurrentWholeLines(out nLine1,out nLine2);
-			strUncommented = ScriptParser.UncommentOut(this.tecSource.Document.GetText(nLine1,nLine2));
-			this.Document_UpdateText(nLine1,nLine2,strUncommented);
-			this.Document_SetSelection(nLine1,strUncommented.Length);
+			this.Document_GetCurrentWholeLines(out nOffset,out nLength);
+			strUncommented = ScriptParser.UncommentOut(this.tecSource.Document.GetText(nOffset,nLength));
+			this.Document_UpdateText(nOffset,nLength,strUncommented);
+			this.Document_SetSelection(nOffset,strUncommented.Length);
 		}
 
 		private void Editor_Check()
@@ -4086,11 +4085,11 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		{
 			if (this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection.Count > 0)
 			{
-				ICSharpCode.TextEditor.Document.ISelection sElection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
+				ICSharpCode.TextEditor.Document.ISelection sSelection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
 
 				// The context is read at the character just before the caret or selection start,
 				// since that is what decides what the inserted text will follow.
-				return ScriptParser.DetectContext(this.tecSource.Document.TextContent,sElection.Offset - 1);
+				return ScriptParser.DetectContext(this.tecSource.Document.TextContent,sSelection.Offset - 1);
 			}
 			else
 			{
@@ -4104,11 +4103,11 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 			if (this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection.Count > 0)
 			{
-				ICSharpCode.TextEditor.Document.ISelection sElection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
-				nLine1 = this.tecSource.Document.GetLineNumberForOffset(sElection.Offset);
+				ICSharpCode.TextEditor.Document.ISelection sSelection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
+				nLine1 = this.tecSource.Document.GetLineNumberForOffset(sSelection.Offset);
 				// The end is measured at offset plus length, so a selection ending exactly at the
 				// start of a line pulls that whole line in.
-				nLine2 = this.tecSource.Document.GetLineNumberForOffset(sElection.Offset + sElection.Length);
+				nLine2 = this.tecSource.Document.GetLineNumberForOffset(sSelection.Offset + sSelection.Length);
 			}
 			else
 			{
@@ -4126,8 +4125,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			
 			if (this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection.Count > 0)
 			{
-				ICSharpCode.TextEditor.Document.ISelection sElection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
-				nPosition = sElection.Offset;
+				ICSharpCode.TextEditor.Document.ISelection sSelection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
+				nPosition = sSelection.Offset;
 			}
 			else
 			{
@@ -4143,8 +4142,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 
 			if (this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection.Count > 0)
 			{
-				ICSharpCode.TextEditor.Document.ISelection sElection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
-				nSize = sElection.Length;
+				ICSharpCode.TextEditor.Document.ISelection sSelection = this.tecSource.ActiveTextAreaControl.SelectionManager.SelectionCollection[0];
+				nSize = sSelection.Length;
 			}
 
 			return nSize;
@@ -4259,15 +4258,15 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 				StreamReader srTemp = null;
 				SnippetCompiler scTemp;
 			
-				int nLine1, nLine2, nInsert;
+				int nOffset, nLength, nInsert;
 
 				try
 				{
 					srTemp = new StreamReader(strSnippetPath);
 					scTemp = new SnippetCompiler();
 				
-					this.Document_GetCurrentWholeLines(out nLine1,out nLine2);
-					scTemp.Selection = this.tecSource.Document.GetText(nLine1,nLine2);
+					this.Document_GetCurrentWholeLines(out nOffset,out nLength);
+					scTemp.Selection = this.tecSource.Document.GetText(nOffset,nLength);
 
 					scTemp.Document = this.tecSource.Text;
 					scTemp.DocumentName = this.Document_GetName();
@@ -4281,8 +4280,8 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 							this.Document_InsertText(scTemp.Processed);
 							break;
 						case SnippetCompiler.ReplaceScope.Selection:
-							nInsert = nLine1;
-							this.Document_UpdateText(nLine1,nLine2,scTemp.Processed);
+							nInsert = nOffset;
+							this.Document_UpdateText(nOffset,nLength,scTemp.Processed);
 							break;
 						case SnippetCompiler.ReplaceScope.Document:
 						default:
