@@ -57,7 +57,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		private System.Windows.Forms.Label label4;
 		private System.Windows.Forms.LinkLabel llblEditorFont;
 		private System.Windows.Forms.FontDialog fontDialog;
-		private System.Windows.Forms.CheckBox cbAntiAlisa;
+		private System.Windows.Forms.CheckBox cbAntiAlias;
 		private System.Windows.Forms.Button btnReset;
 		private System.Windows.Forms.GroupBox gbPreview;
 		private ICSharpCode.TextEditor.TextEditorControl tecPreview;
@@ -122,7 +122,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
             this.gbPreview = new System.Windows.Forms.GroupBox();
             this.tecPreview = new ICSharpCode.TextEditor.TextEditorControl();
             this.btnReset = new System.Windows.Forms.Button();
-            this.cbAntiAlisa = new System.Windows.Forms.CheckBox();
+            this.cbAntiAlias = new System.Windows.Forms.CheckBox();
             this.llblEditorFont = new System.Windows.Forms.LinkLabel();
             this.label4 = new System.Windows.Forms.Label();
             this.label3 = new System.Windows.Forms.Label();
@@ -321,7 +321,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
             // 
             this.tpAppearance.Controls.Add(this.gbPreview);
             this.tpAppearance.Controls.Add(this.btnReset);
-            this.tpAppearance.Controls.Add(this.cbAntiAlisa);
+            this.tpAppearance.Controls.Add(this.cbAntiAlias);
             this.tpAppearance.Controls.Add(this.llblEditorFont);
             this.tpAppearance.Controls.Add(this.label4);
             this.tpAppearance.Controls.Add(this.label3);
@@ -374,14 +374,14 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
             this.btnReset.Text = "Reset";
             this.btnReset.Click += new System.EventHandler(this.btnReset_Click);
             // 
-            // cbAntiAlisa
+            // cbAntiAlias
             // 
-            this.cbAntiAlisa.Location = new System.Drawing.Point(40, 44);
-            this.cbAntiAlisa.Name = "cbAntiAlisa";
-            this.cbAntiAlisa.Size = new System.Drawing.Size(72, 20);
-            this.cbAntiAlisa.TabIndex = 14;
-            this.cbAntiAlisa.Text = "Anti Alias";
-            this.cbAntiAlisa.CheckedChanged += new System.EventHandler(this.cbAntiAlisa_CheckedChanged);
+            this.cbAntiAlias.Location = new System.Drawing.Point(40, 44);
+            this.cbAntiAlias.Name = "cbAntiAlias";
+            this.cbAntiAlias.Size = new System.Drawing.Size(72, 20);
+            this.cbAntiAlias.TabIndex = 14;
+            this.cbAntiAlias.Text = "Anti Alias";
+            this.cbAntiAlias.CheckedChanged += new System.EventHandler(this.cbAntiAlias_CheckedChanged);
             // 
             // llblEditorFont
             // 
@@ -607,9 +607,9 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			}
 		}
 
-		private void cbAntiAlisa_CheckedChanged(object sender, System.EventArgs e)
+		private void cbAntiAlias_CheckedChanged(object sender, System.EventArgs e)
 		{
-			tecPreview.UseAntiAliasFont = cbAntiAlisa.Checked;
+			tecPreview.UseAntiAliasFont = cbAntiAlias.Checked;
 		}
 
 		private void llblCommandsColour_LinkClicked(object sender, System.Windows.Forms.LinkLabelLinkClickedEventArgs e)
@@ -665,7 +665,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			SettingStorage.Style_LoadSettings(ExecutionContext.Current.UserSettings, "Appearance\\Editor", tecPreview);
 			// Setting Checked raises CheckedChanged, which writes the same value back to the
 			// preview.
-			cbAntiAlisa.Checked = tecPreview.UseAntiAliasFont;
+			cbAntiAlias.Checked = tecPreview.UseAntiAliasFont;
 
 			Preview_UpdateHighlight();
 		}
@@ -855,7 +855,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			SettingStorage.Colors_LoadSettings(ExecutionContext.Current.UserSettings, "Appearance\\Colours", hcColors);
 			SettingStorage.Style_LoadSettings(ExecutionContext.Current.UserSettings, "Appearance\\Editor", tecPreview);
 			SettingStorage.SnippetLocations_Load(ExecutionContext.Current.UserSettings, "Snippets", slcSnippets);
-			cbAntiAlisa.Checked = tecPreview.UseAntiAliasFont;
+			cbAntiAlias.Checked = tecPreview.UseAntiAliasFont;
 		}
 
 		private void Settings_Save()

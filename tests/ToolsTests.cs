@@ -182,7 +182,7 @@ namespace ScriptEditor.Tests
                 Assert.False(Ui.Field<CheckBox>(dialog, "cbAutoSave").Checked);
                 var tabs = Ui.Field<TabControl>(dialog, "tcMain");
                 tabs.SelectedIndex = 1;
-                Ui.Field<CheckBox>(dialog, "cbAntiAlisa").Checked = true;
+                Ui.Field<CheckBox>(dialog, "cbAntiAlias").Checked = true;
                 Ui.Field<ICSharpCode.TextEditor.TextEditorControl>(dialog, "tecPreview").Font = new System.Drawing.Font("Courier New", 14f);
                 tabs.SelectedIndex = 2;
                 Ui.Field<TextBox>(dialog, "tbSnippetName").Text = "Shared";
