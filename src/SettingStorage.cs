@@ -5,7 +5,6 @@ using WelmeLio.Core.Settings;
 using RCF = WelmeLio.Core.Forms.SettingsSpecialised;
 using ICSharpCode.TextEditor;
 using ASU = GalroRo.Utility.VisualFiles.ScriptEditor.Snippet;
-using WelmeLio.ApplicationCore.Common;
 using System.Drawing;
 
 namespace GalroRo.Utility.VisualFiles.ScriptEditor
@@ -21,7 +20,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		public static void Colors_LoadSettings(SettingStore ssSettings, String strPath, HighlightColors hcTarget)
 		{
 			// Find the path that specified the block for the script editor colors.
-			Setting setPath = (Setting)((ExecutionContextCommon)ExecutionContext.Current).UserSettings;
+			Setting setPath = ExecutionContext.Current.UserSettings;
 			// AddPath yields the child block named by strPath under the user settings, and the
 			// colours are read from that block.
 			setPath = setPath.AddPath(strPath);
@@ -40,7 +39,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		public static void Colors_SaveSettings(SettingStore ssSettings, String strPath, HighlightColors hcTarget)
 		{
 			// Find the path that specified the block for the script editor colors.
-			Setting setPath = (Setting)ssSettings;
+			Setting setPath = ssSettings;
 			setPath = setPath.AddPath(strPath);
 			// Old children are removed first, so only the four keys below remain in the block
 			// after saving.
@@ -62,7 +61,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		public static void Colors_ResetSettings(SettingStore ssSettings, String strPath)
 		{
 			// Find the path that specified the block for the script editor colors.
-			Setting setPath = (Setting)ssSettings;
+			Setting setPath = ssSettings;
 			setPath = setPath.AddPath(strPath);
 			// Reset writes the defaults out explicitly instead of only clearing, so the stored
 			// block is complete afterwards.
@@ -84,7 +83,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			Font fontLoad;
 
 			// Find the path that specified the block for the script editor style.
-			Setting setPath = (Setting)ssSettings;
+			Setting setPath = ssSettings;
 			setPath = setPath.AddPath(strPath);
 
 			// FontRead returns null when no font is stored, and that case falls back to 10-point
@@ -107,7 +106,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		public static void Style_SaveSettings(SettingStore ssSettings, String strPath, TextEditorControl tecTarget)
 		{
 			// Find the path that specified the block for the script editor style.
-			Setting setPath = (Setting)ssSettings;
+			Setting setPath = ssSettings;
 			setPath = setPath.AddPath(strPath);
 
 			RCF.General.FontWrite(setPath, "Font", tecTarget.Font);
@@ -124,7 +123,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			Font fontReset;
 
 			// Find the path that specified the block for the script editor style.
-			Setting setPath = (Setting)ssSettings;
+			Setting setPath = ssSettings;
 			setPath = setPath.AddPath(strPath);
 			// Clearing before writing removes any extra keys that had been stored under the style
 			// block.
@@ -145,7 +144,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		public static void SnippetLocations_Load(SettingStore ssSettings, String strPath, ASU.SnippetLocationCollection slcTarget)
 		{
 			// Find the path that specified the block for the snippet locations.
-			Setting setPath = (Setting)((ExecutionContextCommon)ExecutionContext.Current).UserSettings;
+			Setting setPath = ExecutionContext.Current.UserSettings;
 			setPath = setPath.AddPath(strPath);
 
 			foreach (KeyValuePair<String, Setting> kvpLocation in setPath.Children)
@@ -163,7 +162,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		public static void SnippetLocations_Save(SettingStore ssSettings, String strPath, ASU.SnippetLocationCollection slcTarget)
 		{
 			// Find the path that specified the block for the snippet locations.
-			Setting setPath = (Setting)((ExecutionContextCommon)ExecutionContext.Current).UserSettings;
+			Setting setPath = ExecutionContext.Current.UserSettings;
 			setPath = setPath.AddPath(strPath);
 			// The block is emptied so locations removed from the collection do not survive the
 			// save.
