@@ -218,25 +218,25 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 		/// <returns>Returns the pixel height of the footer block, including margins.</returns>
 		private Single PrintPageFooter(PrintPageEventArgs ev)
 		{
-			RectangleF rcHeader; // Draw area.
+			RectangleF rcFooter; // Draw area.
 			StringFormat sfFormat;  // String alignment settings.
 			String strPage; // Page string.
 
-			rcHeader = new RectangleF();
+			rcFooter = new RectangleF();
 			sfFormat = new StringFormat(StringFormatFlags.NoClip);
 
 			// Size of the beveled rectangle. It will expand all the way to the margins, 
 			// meaning the print document will not overlap with the footer. The document 
 			// got reduced in size due to the QueryPageSettings event.
-			rcHeader.X = ev.MarginBounds.Left - m_nHeaderMargin;
+			rcFooter.X = ev.MarginBounds.Left - m_nHeaderMargin;
 			// The footer starts 10 units below the margin area, mirroring the header's gap.
-			rcHeader.Y = ev.MarginBounds.Bottom + m_nHeaderMargin;
-			rcHeader.Height = m_nHeaderHeight;
-			rcHeader.Width = ev.MarginBounds.Width + (m_nHeaderMargin * 2);
+			rcFooter.Y = ev.MarginBounds.Bottom + m_nHeaderMargin;
+			rcFooter.Height = m_nHeaderHeight;
+			rcFooter.Width = ev.MarginBounds.Width + (m_nHeaderMargin * 2);
 
-			DrawBeveledRect(ev.Graphics, rcHeader, 2, true);
+			DrawBeveledRect(ev.Graphics, rcFooter, 2, true);
 
-			rcHeader.Inflate(-4, -2);
+			rcFooter.Inflate(-4, -2);
 
 			// A three-part footer. The page number is centred, with the date on the left and the
 			// company on the right, all in one rectangle.
@@ -245,17 +245,17 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor
 			// Draw the page number.
 			sfFormat.Alignment = StringAlignment.Center;
 			sfFormat.LineAlignment = StringAlignment.Center;
-			DrawText(ev.Graphics, strPage, rcHeader, sfFormat);
+			DrawText(ev.Graphics, strPage, rcFooter, sfFormat);
 
 			// Draw the print date.
 			sfFormat.Alignment = StringAlignment.Near;
 			sfFormat.LineAlignment = StringAlignment.Center;
-			DrawText(ev.Graphics, m_strDateTime, rcHeader, sfFormat);
+			DrawText(ev.Graphics, m_strDateTime, rcFooter, sfFormat);
 
 			// Draw the name of the company.
 			sfFormat.Alignment = StringAlignment.Far;
 			sfFormat.LineAlignment = StringAlignment.Center;
-			DrawText(ev.Graphics, m_strCompanyName, rcHeader, sfFormat);
+			DrawText(ev.Graphics, m_strCompanyName, rcFooter, sfFormat);
 
 			return (m_nHeaderHeight - m_nHeaderMargin);
 		}

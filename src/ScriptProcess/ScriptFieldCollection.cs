@@ -26,9 +26,9 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess
 			}
 		}
 
-		public void Remove(ScriptField fldAdd)
+		public void Remove(ScriptField fldRemove)
 		{
-			int nFind = alTempFields.BinarySearch(fldAdd);
+			int nFind = alTempFields.BinarySearch(fldRemove);
 			if (0 <= nFind)
 			{
 				alTempFields.RemoveAt(nFind);

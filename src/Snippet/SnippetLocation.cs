@@ -31,10 +31,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.Snippet
 		/// <summary>
 		/// The copy keeps no owner or index, so a clone starts out detached.
 		/// </summary>
-		private SnippetLocation(SnippetLocation osCopy)
+		private SnippetLocation(SnippetLocation slCopy)
 		{
-			m_strName = (string)osCopy.m_strName.Clone();
-			m_strDirectory = (string)osCopy.m_strDirectory.Clone();
+			m_strName = (string)slCopy.m_strName.Clone();
+			m_strDirectory = (string)slCopy.m_strDirectory.Clone();
 		}
 
 		public object Clone()
@@ -100,10 +100,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.Snippet
 
 		int IComparable.CompareTo(object obj)
 		{
-			SnippetLocation osComp = obj as SnippetLocation;
-			if (null != osComp)
+			SnippetLocation slComp = obj as SnippetLocation;
+			if (null != slComp)
 			{
-				return String.Compare(m_strName, osComp.m_strName, true);
+				return String.Compare(m_strName, slComp.m_strName, true);
 			}
 			else
 			{

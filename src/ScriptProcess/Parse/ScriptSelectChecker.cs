@@ -146,12 +146,12 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 			
 			// The type and action words are dropped, since the new command name carries them; the
 			// remaining parameters are kept.
-			string strParams2 = reType.Replace(strParams, String.Empty);
-			strParams2 = reAction.Replace(strParams2, String.Empty);
-			if (strParams2.Length > 0)
+			string strRemaining = reType.Replace(strParams, String.Empty);
+			strRemaining = reAction.Replace(strRemaining, String.Empty);
+			if (strRemaining.Length > 0)
 			{
 				OutputWrite(" ");
-				OutputWrite(strParams2);
+				OutputWrite(strRemaining);
 			}
 			
 			OutputWrite("]");

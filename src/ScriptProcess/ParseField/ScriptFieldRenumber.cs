@@ -100,7 +100,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.ParseField
 
 		public void ScanFields(string strSource)
 		{
-			PrepareFielsCollections();
+			PrepareFieldCollections();
 			nNewCount = nDestStart;
 
 			foreach (Match m in FieldMatch.Matches(strSource))
@@ -113,7 +113,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.ParseField
 
 		public string RenumberFields(string strSource)
 		{
-			PrepareFielsCollections();
+			PrepareFieldCollections();
 			nNewCount = nDestStart;
 			
 			string strFinal = FieldMatch.Replace(
@@ -156,7 +156,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.ParseField
 			}
 		}
 
-		private int PrepareFielsCollections()
+		private int PrepareFieldCollections()
 		{
 			this.sfcSourceFields.Clear();
 			{
