@@ -9,7 +9,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess
 	/// </summary>
 	public class ScriptFieldCollection
 	{
-		private ArrayList alTempFields = new ArrayList();
+		private ArrayList alFields = new ArrayList();
 
 
 		public ScriptFieldCollection()
@@ -18,20 +18,20 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess
 
 		public void Add(ScriptField fldAdd)
 		{
-			int nFind = alTempFields.BinarySearch(fldAdd);
+			int nFind = alFields.BinarySearch(fldAdd);
 			if (0 > nFind)
 			{
 				// The complement of a negative search result is the sorted insert position.
-				alTempFields.Insert(~(nFind), fldAdd);
+				alFields.Insert(~(nFind), fldAdd);
 			}
 		}
 
 		public void Remove(ScriptField fldRemove)
 		{
-			int nFind = alTempFields.BinarySearch(fldRemove);
+			int nFind = alFields.BinarySearch(fldRemove);
 			if (0 <= nFind)
 			{
-				alTempFields.RemoveAt(nFind);
+				alFields.RemoveAt(nFind);
 			}
 		}
 
@@ -41,40 +41,40 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess
 		/// </summary>
 		public void ResetToSize(int nSize)
 		{
-			alTempFields.Clear();
-			while (alTempFields.Count < nSize)
+			alFields.Clear();
+			while (alFields.Count < nSize)
 			{
-				alTempFields.Add(null);
+				alFields.Add(null);
 			}
 		}
 
 		public void Clear()
 		{
-			alTempFields.Clear();
+			alFields.Clear();
 		}
 
 		public bool Contains(ScriptField fldFind)
 		{
-			return (0 <= alTempFields.BinarySearch(fldFind));
+			return (0 <= alFields.BinarySearch(fldFind));
 		}
 
 		public int Find(ScriptField fldFind)
 		{
-			int nFind = alTempFields.BinarySearch(fldFind);
+			int nFind = alFields.BinarySearch(fldFind);
 			if (0 <= nFind) { return nFind; } else { return -1; }
 		}
 		
-		public int Count { get { return alTempFields.Count; } }
+		public int Count { get { return alFields.Count; } }
 
 		public ScriptField this[int nIndex]
 		{
-			get { return (ScriptField)alTempFields[nIndex]; }
-			set { alTempFields[nIndex] = value; }
+			get { return (ScriptField)alFields[nIndex]; }
+			set { alFields[nIndex] = value; }
 		}
 
 		public ScriptField[] GetFields()
 		{
-			return (ScriptField[])alTempFields.ToArray(typeof(ScriptField));
+			return (ScriptField[])alFields.ToArray(typeof(ScriptField));
 		}
 
 		public ReadOnlyVersion ReadOnly()

@@ -241,7 +241,7 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 		/// </summary>
 		public static ScriptContext DetectContext(string strCheck, int nPosition)
 		{
-			int nSingles = 0;
+			int nQuotes = 0;
 			if (nPosition < strCheck.Length)
 			{
 				for (; nPosition >= 0; nPosition--)
@@ -250,10 +250,10 @@ namespace GalroRo.Utility.VisualFiles.ScriptEditor.ScriptProcess.Parse
 					{
 						case '\"':
 						case '\'':
-							nSingles++;
+							nQuotes++;
 							break;
 						case '[':
-							if (nSingles % 2 == 1)
+							if (nQuotes % 2 == 1)
 							{
 								return ScriptContext.String;
 							}
